@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class DeathCollider : MonoBehaviour {
+	void OnTriggerEnter(Collider col){
+	if (col.gameObject.tag == "Chasis" && col.transform.root.gameObject.tag == "Player"){
+			Debug.Log("Sad bi bilo dobro spawnat");
+			ALRORIOSingleton<GameManager>.I.playerRespawning = true;
+		ALRORIOSingleton<GameManager>.I.ResetVehicleAtSpawnPoint();
+		}
+
+	// AI cars are sent to a random arena spawn point. Random.Range with int bounds excludes the
+	// upper bound, so the last spawn position is never chosen; with one entry k is always 0.
+	if (col.gameObject.tag == "Chasis" && col.transform.root.gameObject.tag == "OtherPlayerCar"){
+			VoxelArenaManager voxelArenaManager = ALRORIOSingleton<SimulatorManager>.I.GetComponent<VoxelArenaManager>(); 
+
+			int i = 0; 
+			int j = voxelArenaManager.spawnPositions.Length -1; 
+			
+			int k = Random.Range(i,j);
+
+			col.transform.root.gameObject.transform.position = voxelArenaManager.spawnPositions[k].transform.position;
+		}
+	}
+}

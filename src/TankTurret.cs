@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class TankTurret : MonoBehaviour {
+
+	public GameObject		turret;
+	public GameObject		barrel;
+	Quaternion				aimRotation;
+	public bool				aiming;
+	public Transform		target;
+	public float			weaponRange = 20f;
+	public float			weaponAimSpeed = 5f;
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+		aiming = TargetInRange ();
+		if (aiming) {
+			// Turns at most weaponAimSpeed degrees per frame from this object's rotation.
+			turret.transform.rotation = Quaternion.RotateTowards (transform.rotation, aimRotation, weaponAimSpeed);
+
+			// Same orientation as aimRotation with every sign flipped; Unity's == compares by dot
+			// product, so q and -q need separate checks.
+			Quaternion DOWN = new Quaternion (-aimRotation.x, -aimRotation.y, -aimRotation.z, -aimRotation.w);
+			Vector3 targetDir = target.position - transform.position;
+			Quaternion AIM = Quaternion.LookRotation(targetDir);
+			Vector3 cientEulers = AIM.eulerAngles;
+
+			// Rotate adds the target's angles each frame rather than setting them.
+			turret.transform.Rotate (turret.transform.up, cientEulers.y);
+			barrel.transform.Rotate (barrel.transform.right, cientEulers.x);
+
+			if (transform.rotation == aimRotation || transform.rotation == DOWN) {
+
+				aiming = false;
+			}
+
+		}
+	}
+
+	void AimAtTarget() {
+		aimRotation = Quaternion.LookRotation (target.transform.position - transform.position);
+	}
+
+	bool TargetInRange() {
+		// Requires a target; a null target throws.
+		Vector3 targetDirection = target.transform.position;
+		// Squared distances avoid a square root, e.g. range 20 compares against 400.
+		if ((targetDirection - transform.position).sqrMagnitude < weaponRange * weaponRange) {
+			return true;
+		} 
+		return false;
+	}
+
+
+}
