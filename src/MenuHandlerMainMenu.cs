@@ -331,8 +331,8 @@ public class MenuHandlerMainMenu : MonoBehaviour
 			PlayerPrefs.SetInt(VehicleList.Instance.getPrefsPrefix() + "MusicVolume", 1);
 			
 			musicSource.enabled = true;
-			soundColors.normalColor = soundOnColor;
-			musicButton.colors = soundColors;
+			musicColors.normalColor = soundOnColor;
+			musicButton.colors = musicColors;
 			musicOn = true;
 		}
 		else
@@ -531,14 +531,14 @@ public class MenuHandlerMainMenu : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Stores the coins read at Start plus 1500, e.g. 200 becomes 1700. The playerCoins field and
-	/// the label keep the old value. A failed reward changes nothing.
+	/// Adds 1500 to playerCoins and the stored total, e.g. 200 becomes 1700. A failed reward
+	/// changes nothing.
 	/// </summary>
 	public void EarnVirtualItem(bool successful)
 	{
 		if(successful)
 		{
-			PlayerPrefs.SetInt(VehicleList.Instance.getPrefsPrefix() + "PlayerCoins", (playerCoins+1500));
+			PlayerPrefs.SetInt(VehicleList.Instance.getPrefsPrefix() + "PlayerCoins", (playerCoins += 1500));
 		}
 		else
 		{
@@ -588,8 +588,8 @@ public class MenuHandlerMainMenu : MonoBehaviour
 	
 	public void AddBunchOfCash(int cash)
 	{
-		// Replaces the stored coin total with the given value; playerCoins is not updated.
-		PlayerPrefs.SetInt(VehicleList.Instance.getPrefsPrefix() + "PlayerCoins", cash);
+		// Replaces the coin total, in playerCoins and stored, with the given value.
+		PlayerPrefs.SetInt(VehicleList.Instance.getPrefsPrefix() + "PlayerCoins", playerCoins = cash);
 	}
 	
 	public void SetSelectedLevelType(GameObject g)

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
-using LitJSON;
 
 public class SimulatorManager : ALRORIOSingleton<SimulatorManager> {
 	public string currentLevelName;

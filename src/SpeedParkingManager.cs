@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using LitJSON;
 
 public class SpeedParkingManager : MonoBehaviour
 { // this script controls the speedParking level mechanics

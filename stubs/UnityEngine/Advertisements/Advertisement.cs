@@ -1,0 +1,38 @@
+// Stand-in for the Unity engine: the ad network service (an ad is always ready; what is shown is recorded and printed).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Advertisements
+{
+	public static class Advertisement
+	{
+		public static readonly List<string> Shown = new List<string>();
+
+		public static bool IsReady(string placementId = null) { return true; }
+		public static void Show(string placementId = null, ShowOptions showOptions = null)
+		{
+			Shown.Add(placementId ?? "video");
+			Console.WriteLine("[ads] showing " + (placementId ?? "video"));
+			if (showOptions != null && showOptions.resultCallback != null)
+				showOptions.resultCallback(ShowResult.Finished);
+		}
+
+		public static class Banner
+		{
+			public static bool Showing { get; private set; }
+
+			public static void Show(string placementId)
+			{
+				Showing = true;
+				Console.WriteLine("[ads] banner " + placementId);
+			}
+			public static void Hide(bool destroy = false) { Showing = false; }
+		}
+
+		internal static void ResetForHost()
+		{
+			Shown.Clear();
+			Banner.Hide();
+		}
+	}
+}

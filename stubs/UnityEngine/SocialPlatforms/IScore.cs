@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: a leaderboard score of the game service.
+namespace UnityEngine.SocialPlatforms
+{
+	public interface IScore
+	{
+		string leaderboardID { get; }
+		long value { get; }
+		string userID { get; }
+	}
+}
