@@ -95,6 +95,10 @@ namespace UnityEngine
 			OpenedUrls.Clear();
 			Exceptions.Clear();
 			PlayerPrefs.DeleteAll();
+			QualitySettings.ResetForHost();
+			AudioListener.ResetForHost();
+			Advertisements.Advertisement.ResetForHost();
+			Social.ResetForHost();
 		}
 
 		// ---- engine internals ----

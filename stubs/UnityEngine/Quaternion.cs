@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Quaternion (Unity's conventions: left-handed, Euler order Z, X, Y).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -179,9 +178,5 @@ namespace UnityEngine
 
 		public override bool Equals(object other) { return other is Quaternion && this == (Quaternion)other; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-		}
 	}
 }
