@@ -95,6 +95,7 @@ namespace UnityEngine
 			OpenedUrls.Clear();
 			Exceptions.Clear();
 			PlayerPrefs.DeleteAll();
+			Advertisements.Advertisement.ResetForHost(); AudioListener.ResetForHost(); QualitySettings.ResetForHost(); Social.ResetForHost();
 		}
 
 		// ---- engine internals ----
