@@ -92,6 +92,12 @@ public class ComboManager : MonoBehaviour {
 			// red.
 			if(this.comboDamages.Max() > this.levelScore) {
 				this.damageBg.color = Color.green;
+
+				// Once the round has ended, a best combo above the level's best is stored as the new best.
+				if(ALRORIOSingleton<GameManager>.I.firedStartOnce && !ALRORIOSingleton<GameManager>.I.inGame) {
+					this.levelScore = this.comboDamages.Max();
+					PlayerPrefs.SetInt(VehicleList.Instance.getPrefsPrefix() + "_bestComboScore", (int)this.levelScore);
+				}
 			}
 		}
 	}

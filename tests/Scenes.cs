@@ -19,4 +19,85 @@ public abstract class SceneTest : IDisposable
 
 public static class Scenes
 {
+	// crash arena
+	public static (ArenaEndlessManager, DamageManager, DamageManager) Arena()
+	{
+		new GameObject("VehicleList", typeof(VehicleList));
+		new GameObject("Music", typeof(AudioSource), typeof(Soundtracks));
+		var menu = MainMenuScene.Add<MenuHandlerGameplay>("Menu");
+		menu.coinsSFX = menu.batterySFX = menu.blastSFX = AudioClip.Create("sfx", 1, 1, 1, false);
+		menu.lostPointsLabel.AddComponent<UnityEngine.UI.Text>();
+		var level = new GameObject("Arena", typeof(LevelScore));
+		new GameObject("Levels").AddComponent<SimpleLevelManager>().levels = new[] { level };
+		PlayerPrefs.SetString("SelectedLevelGameObjectName", "Arena");
+		DamageManager pl = Car("Player", false), ai = Car("AI", true);
+		var m = new GameObject("GameManagers", typeof(SimulatorManager), typeof(TimeManager));
+		m.AddComponent<GameManager>().playerObject = pl.gameObject;
+		var cm = m.AddComponent<ComboManager>();
+		cm.timeStepMax = 2;
+		cm.comboDamages = new float[0];
+		cm.partHitList = new string[0];
+		cm.crashSloMoCam = new GameObject("SloMoCam");
+		cm.crashSloMoCam.SetActive(false);
+		MainMenuScene.Fill(cm.crashSloMoCam.AddComponent<SloMoCamUI>());
+		MainMenuScene.Fill(cm);
+		cm.maxDamageLabel.AddComponent<UnityEngine.UI.Text>();
+		cm.maxDamageLabel.AddComponent<UnityEngine.UI.Image>();
+		var pum = m.AddComponent<PowerUpManager>();
+		MainMenuScene.Fill(pum);
+		pum.powerUpLabel.AddComponent<UnityEngine.UI.Text>();
+		pum.spawnDelay = 3;
+		pum.spawnPositions = Points("Spawn", 5);
+		pum.coinSpawnPositions = Points("CoinSpawn", 3);
+		PowerUp h = Pickup("Health"), b = Pickup("Boost"), s = Pickup("Strength"), x = Pickup("Bomb"), c = Pickup("Coin");
+		h.giveHealth = b.giveBoost = s.giveStrenght = x.explode = c.isCoin = true;
+		c.coinValue = 25;
+		x.power = x.radius = 10;
+		x.explodeParticle.AddComponent<ParticleSystem>();
+		pum.powerUps = new[] { h.gameObject, b.gameObject, s.gameObject, x.gameObject };
+		pum.coins = new[] { c.gameObject };
+		var aem = m.AddComponent<ArenaEndlessManager>();
+		MainMenuScene.Fill(aem);
+		return (aem, ai, pl);
+	}
+
+	static DamageManager Car(string n, bool ai)
+	{
+		var car = new GameObject(n, typeof(Rigidbody), typeof(BoxCollider), ai ? typeof(EVP.VehicleDamageAI) : typeof(EVP.VehicleDamage), ai ? typeof(SAICSmartAICar) : typeof(PlayerHandler));
+		car.tag = "Chasis";
+		var d = car.AddComponent<DamageManager>();
+		d.isAI = ai;
+		MainMenuScene.Fill(d);
+		d.parts = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+		{
+			d.parts[i] = new GameObject(n + i, typeof(BoxCollider), ai ? typeof(DetachablePartAI) : typeof(DetachablePart));
+			d.parts[i].transform.SetParent(car.transform);
+		}
+		if (!ai) car.layer = LayerMask.NameToLayer("ThePlayer");
+		else
+		{
+			car.GetComponent<SAICSmartAICar>().partValue = 10;
+			var bar = new GameObject("HealthBar").AddComponent<HealthBar_AI>();
+			bar.transform.SetParent(car.transform);
+			bar.isVoxel = false;
+			MainMenuScene.Fill(bar);
+		}
+		return d;
+	}
+
+	static Transform Points(string n, int count)
+	{
+		var t = new GameObject(n).transform;
+		for (int i = 0; i < count; i++) new GameObject(n + i).transform.SetParent(t);
+		return t;
+	}
+
+	static PowerUp Pickup(string n)
+	{
+		var p = new GameObject(n, typeof(BoxCollider), typeof(MeshRenderer)).AddComponent<PowerUp>();
+		p.GetComponent<BoxCollider>().isTrigger = true;
+		MainMenuScene.Fill(p);
+		return p;
+	}
 }
