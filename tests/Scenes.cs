@@ -73,6 +73,8 @@ public static class Scenes
 		go.transform.SetParent(parent.transform);
 		go.SetActive(active);
 		return go;
+	}
+
 	// crash arena
 	public static (ArenaEndlessManager, DamageManager, DamageManager) Arena()
 	{
