@@ -39,10 +39,22 @@ public static class MainMenuScene
 		upgrades.startingTopSpeeds = upgrades.startingDriveForces = upgrades.startingResistances = upgrades.startingHandling = new[] { 40f, 50f };
 		upgrades.priceTopSpeed = upgrades.priceDriveForce = upgrades.priceResistance = upgrades.priceHandling = new[] { 100, 200, 300, 400 };
 		upgrades.hints = new[] { "Upgrade your car" };
+		// Each buy icon is a button with an "Image" (buy) and a "Text" (maxed out) child.
+		foreach (Image buy in new[] { upgrades.speedBuyImage, upgrades.forceBuyImage, upgrades.resistBuyImage, upgrades.handlingBuyImage })
+		{
+			buy.gameObject.AddComponent<Button>();
+			new GameObject("Image", typeof(Image)).transform.SetParent(buy.transform);
+			new GameObject("Text", typeof(Text)).transform.SetParent(buy.transform);
+		}
 		var menu = Add<MenuHandlerMainMenu>("MenuHandlerMainMenu");
 		menu.musicSource = GameObject.Find("Music").GetComponent<AudioSource>();
 		menu.soundOnColor = Color.white;
 		menu.soundOffColor = Color.gray;
+		// Shown instead of the showroom while not signed in (opened by a button's SetActive).
+		var notLoggedIn = new GameObject("NotLoggedIn");
+		notLoggedIn.transform.SetParent(menu.transform);
+		notLoggedIn.SetActive(false);
+		notLoggedIn.AddComponent<NotLoggedInUI>().lastMenu = menu.entranceMenu;
 	}
 
 	public static T Add<T>(string name) where T : Component
