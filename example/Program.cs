@@ -44,7 +44,8 @@ public static class Program
 			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == words[2] && x.GetParameters().Length == (words.Length > 3 ? 1 : 0));
 			if (m == null) continue;
 			object[] args = words.Length > 3 ? new[] { Convert.ChangeType(words[3], m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) } : null;
-			m.Invoke(c, args);
+			try { m.Invoke(c, args); }
+			catch (TargetInvocationException e) { Console.WriteLine(e.InnerException); }
 			return;
 		}
 		Console.WriteLine("no method " + words[2] + " on " + words[1]);

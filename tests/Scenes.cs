@@ -155,6 +155,8 @@ public static class Scenes
 		p.GetComponent<BoxCollider>().isTrigger = true;
 		MainMenuScene.Fill(p);
 		return p;
+	}
+
 	// Main menu
 	// The start's build list plus a game scene "Car"; loads the menu.
 	public static MenuHandlerMainMenu MainMenu()
