@@ -225,4 +225,41 @@ public class PowerUpManagerVoxel : MonoBehaviour {
         currentHealth--;
         vam.UpdatePlayerHealth();
     }
+
+    /// <summary>
+    /// Same as GeneratePowerUps, but for coins, limited to maxCoins.
+    /// </summary>
+    void GenerateCoins()
+    {
+        if (currentCoins >= maxCoins)
+        {
+            return;
+        }
+
+        coinSpawnPosition = new Transform[coinSpawnPositions.childCount - currentCoins];
+        int j = 0;
+        foreach (Transform child in coinSpawnPositions)
+        {
+            if (child.childCount == 0)
+            {
+                coinSpawnPosition[j] = child;
+                j++;
+            }
+        }
+
+        int saveme = Random.Range(0, coins.Length - 1);
+        int rando = Random.Range(0, coinSpawnPosition.Length - 1);
+        GameObject go = (GameObject)Instantiate(coins[saveme], coinSpawnPosition[rando].transform.position, coinSpawnPosition[rando].transform.rotation);
+
+        go.transform.parent = coinSpawnPosition[rando].transform;
+
+        currentCoins++;
+    }
+    /// <summary>
+    /// Sent by a taken coin; lowers the coin count so that another coin can spawn.
+    /// </summary>
+    public void CoinCollected(GameObject g)
+    {
+        currentCoins--;
+    }
 }

@@ -60,7 +60,6 @@ public class VoxelArenaManager : MonoBehaviour {
 		// Player values are read after a delay because the player object is looked up through
 		// GameManager, which may not be ready in this frame.
 		StartCoroutine(PreparePlayerValues());
-		PoolAllCars();
 
 		currentWave = 1;
 		currentOpponentCount = 0;
@@ -77,12 +76,12 @@ public class VoxelArenaManager : MonoBehaviour {
 			maxOpponents = maxOppFake;
 		}
 
-		// Read after PoolAllCars already scheduled InvokeRepeating, so this value does not change
-		// the spawn interval.
+		// Read before PoolAllCars schedules InvokeRepeating, so this value sets the spawn interval.
 		int spawnDelayFake = PlayerPrefs.GetInt(VehicleList.Instance.getPrefsPrefix() + "_spawnDelayCar");
 		if(spawnDelayFake > 0){
 			spawnDelay = spawnDelayFake;
 		}
+		PoolAllCars();
 	}
 
 	private void PoolAllCars(){
