@@ -183,6 +183,8 @@ public static class Scenes
 		var voxel = voxelCar.AddComponent<VoxelDamageManager>();
 		voxel.isPlayer = true;
 		MainMenuScene.Fill(voxel);
+	}
+
 	// Voxel arena: managers, player (400 HP) at the origin, 8 opponents (200 HP), pool of 4, points at x = 10, 20...
 	public static VoxelArenaManager VoxelArena()
 	{
