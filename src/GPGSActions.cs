@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Text;
+using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Singleton holding online match flags. Incoming messages land in _lastReceivedMessage, which
@@ -20,41 +21,54 @@ public class GPGSActions : ALRORIOSingleton<GPGSActions> {
 	public bool isSingle;
 
 	public void AuthUser() {
+		Social.localUser.Authenticate((bool success) => Debug.Log("Signed in: " + success));
 	}
 
 	public void ShowLeaderboard(string leaderboardID) {
+		Social.ShowLeaderboardUI(leaderboardID);
 	}
 
 	public void LoadScoresForLeaderboard(string lead_ID) {
+		Social.LoadScores(lead_ID, (IScore[] scores) => {
+			foreach (IScore score in scores)
+				Debug.Log(lead_ID + ": " + score.userID + " " + score.value);
+		});
 	}
 
 	public void SubmitLeaderboardScore(int score) {
+		SubmitScoreForLeaderboard(lead_ID, score);
 	}
 
 	public void SubmitScoreForLeaderboard(string lid, int score) {
+		Social.ReportScore(score, lid, (bool success) => Debug.Log("Score reported: " + success));
 	}
 
 	public void ShowLeaderboards() {
+		Social.ShowLeaderboardUI();
 	}
 
 	public void GetLeaderBoardMeta() {
+		LoadScoresForLeaderboard(lead_ID);
 	}
 
 	public void StartQuickMatch() {
+		RealTimeRoom.StartQuickMatch(1, 1, 0);
 	}
 		
 	public string GetCurrentParticipantId() {
-		string m_ParticipantId = string.Empty;
+		string m_ParticipantId = RealTimeRoom.GetSelfParticipantId();
 
 		return m_ParticipantId;
 	}
 
 	public void ShowShare(string url) {
+		ShareSheet.Share(url);
 	}
 
 	public void SendMessageUnreliable() {
 		string message = "Current time: " + System.DateTime.Now;
 		byte[] messageData = System.Text.Encoding.UTF8.GetBytes(message);
+		RealTimeRoom.SendMessageToAll(false, messageData);
 	}
 
 	/// <summary>
@@ -65,39 +79,45 @@ public class GPGSActions : ALRORIOSingleton<GPGSActions> {
 	public void SendTransformUnreliable(string code, float ppX, float ppY, float ppZ, float prX, float prY, float prZ, float pvX, float pvY, float pvZ, float swI, float gI, float bI, bool forward, int lcp) {
 		string message =  code + "," + ppX.ToString("F2") + "," + ppY.ToString("F2") + "," + ppZ.ToString("F2") + "," + prX.ToString("F2") + "," + prY.ToString("F2") + "," + prZ.ToString("F2") + "," + pvX.ToString("F2") + "," + pvY.ToString("F2") + "," + pvZ.ToString("F2") + "," + swI.ToString("F2") + "," + gI.ToString("F2") + "," + bI.ToString("F2") + "," + forward.ToString() + "," + lcp.ToString();
 		byte[] messageData = System.Text.Encoding.UTF8.GetBytes(message);
+		RealTimeRoom.SendMessageToAll(false, messageData);
 	}
 
 
 	public void SendInputUnreliable(float steer, float throttle, float brake) {
 		string message = "I," + steer + "," + throttle + "," + brake;
 		byte[] messageData = System.Text.Encoding.UTF8.GetBytes(message);
+		RealTimeRoom.SendMessageToAll(false, messageData);
 	}
 
 
 	public void SendPositionUnreliable(bool status) {
 		string message =  "P," + status;
 		byte[] messageData = System.Text.Encoding.UTF8.GetBytes(message);
+		RealTimeRoom.SendMessageToAll(false, messageData);
 	}
 
 	public void SendQuitUnreliable() {
 		string message = "PlayerQuit";
 		byte[] messageData = System.Text.Encoding.UTF8.GetBytes(message);
+		RealTimeRoom.SendMessageToAll(false, messageData);
 	}
 
 	public void SendCarIdReliable(int carIndex) {
 		string message = "C," + carIndex;
 		byte[] messageData = System.Text.Encoding.UTF8.GetBytes(message);
+		RealTimeRoom.SendMessageToAll(true, messageData);
 	}
 
 
 	public void LeaveRoom() {
+		RealTimeRoom.LeaveRoom();
 	}
 
 	void Start() {
 	}
 
 	public bool IsSignedIn() {
-		return true;
+		return Social.localUser.authenticated;
 	}
 
 	/// <summary>
@@ -123,6 +143,7 @@ public class GPGSActions : ALRORIOSingleton<GPGSActions> {
 
 
 	public void QuitMatchMainMenu() {
+		LeaveRoom();
 	}
 
 	/// <summary>
@@ -147,9 +168,15 @@ public class GPGSActions : ALRORIOSingleton<GPGSActions> {
 	}
 
 	void OnEnable() {
+		RealTimeRoom.onWaitingRoomCompletedEvent += onWaitingRoomCompletedEvent;
+		RealTimeRoom.onDisconnectedOrLeftRoom += onDisconnectedOrLeftRoom;
+		RealTimeRoom.onRealTimeMessageReceivedEvent += onRealTimeMessageReceivedEvent;
 	}
 
 	void OnDisable() {
+		RealTimeRoom.onWaitingRoomCompletedEvent -= onWaitingRoomCompletedEvent;
+		RealTimeRoom.onDisconnectedOrLeftRoom -= onDisconnectedOrLeftRoom;
+		RealTimeRoom.onRealTimeMessageReceivedEvent -= onRealTimeMessageReceivedEvent;
 	}
 
 	void onWaitingRoomCompletedEvent( bool didSucceed ) {

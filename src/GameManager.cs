@@ -49,7 +49,8 @@ public class GameManager : ALRORIOSingleton<GameManager> {
 		if(gameEnded)
 			return;
 		gameEnded = true;
-		inGame = false;
+		// An online round runs on after the player's finish, so MP_GameManager tells the opponent (F, then E).
+		inGame = playerFinished && !overrideMultiplayer;
 		playerTime = ALRORIOSingleton<TimeManager>.I.timer;
 
 		if(result == "Win")

@@ -21,6 +21,7 @@ public class OpponentHandlerAI : MonoBehaviour {
 	IEnumerator AssignFirstCheckpoint() {
 		yield return new WaitForSeconds (0.3f);
 		nextCheckpoint = ALRORIOSingleton<SimulatorManager>.I.currentActiveLevel.GetComponent<CheckpointManager>().checkpoints[startingCheckpointIndex].transform;
+		gameObject.GetComponent<SAICSmartAICar> ().waypoint = nextCheckpoint;
 		maxCheckpoints = ALRORIOSingleton<SimulatorManager>.I.currentActiveLevel.GetComponent<CheckpointManager> ().totalCheckPoints - 1;
 	}
 
@@ -36,6 +37,7 @@ public class OpponentHandlerAI : MonoBehaviour {
 		}
 
 		nextCheckpoint = ALRORIOSingleton<SimulatorManager>.I.currentActiveLevel.GetComponent<CheckpointManager>().checkpoints[startingCheckpointIndex].transform;
+		gameObject.GetComponent<SAICSmartAICar> ().waypoint = nextCheckpoint;
 	}
 
 	/// <summary>

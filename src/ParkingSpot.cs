@@ -27,6 +27,7 @@ public class ParkingSpot : MonoBehaviour {
 			ALRORIOSingleton<SimulatorManager>.I.currentActiveLevel.SendMessage("UpdatePositionName", "Player", SendMessageOptions.DontRequireReceiver);
 			ALRORIOSingleton<SimulatorManager>.I.currentActiveLevel.SendMessage("UpdatePositionTime", ALRORIOSingleton<TimeManager>.I.timer, SendMessageOptions.DontRequireReceiver);
 		}
+		ALRORIOSingleton<GameManager>.I.playerFinished = true;
 		ALRORIOSingleton<GameManager>.I.EndGame("Win");
 	}
 }

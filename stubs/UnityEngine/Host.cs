@@ -95,6 +95,7 @@ namespace UnityEngine
 			OpenedUrls.Clear();
 			Exceptions.Clear();
 			PlayerPrefs.DeleteAll();
+			Social.ResetForHost();
 		}
 
 		// ---- engine internals ----
