@@ -12,7 +12,7 @@ public class HighwayManager : ALRORIOSingleton<HighwayManager> {
 	public int nearMissValue = 10;
 	public int typeValue;
 	public float defaultTireFric = 1f;
-	public int playerHealth = 1000;
+	public int playerDamage;
 
 	public GameObject slipperyAlert;
 	public Transform checkPoint;
@@ -64,14 +64,15 @@ public class HighwayManager : ALRORIOSingleton<HighwayManager> {
 	}
 
 	/// <summary>
-	/// Sent by name from the player's VoxelDamageManager with the chunks it lost. At zero the run
-	/// ends through the player's death path.
+	/// Sent by name from VoxelDamageManager with the voxels the player's car lost. The player's health
+	/// is its car's totalHP less that damage; at zero the run ends through the player's death path.
 	/// </summary>
 	public void UpdatePlayerHealthHighway(int amount) {
-		playerHealth -= amount;
-		if(playerHealth <= 0 && ALRORIOSingleton<GameManager>.I.inGame) {
+		VoxelDamageManager vdm = ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<VoxelDamageManager>();
+		playerDamage += amount;
+		if(playerDamage >= vdm.totalHP && ALRORIOSingleton<GameManager>.I.inGame) {
 			ALRORIOSingleton<GameManager>.I.inGame = false;
-			ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<VoxelDamageManager>().GameOverPlayerDied();
+			vdm.GameOverPlayerDied();
 		}
 	}
 

@@ -36,6 +36,7 @@ public class Oil : MonoBehaviour {
           	
 			if(!ph.playerSliding)
 			{
+				ph.playerSliding = true;
 				StartCoroutine(SlipPlayer());
 			}
 		}

@@ -12,15 +12,11 @@ public class PlayerHandler : MonoBehaviour {
 	public GameObject boostParticles;
 
 	/// <summary>
-	/// Impulse per boost point along the car's forward.
-	/// </summary>
-	public float superBoostPower = 100f;
-
-	/// <summary>
-	/// Spends all stored boost on one forward push and shows the particles for a second.
+	/// Spends all stored boost on one forward push, a boost point per m/s, and shows the particles
+	/// for a second.
 	/// </summary>
 	public void DoSuperBoost() {
-		gameObject.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * currentBoost * superBoostPower, ForceMode.Impulse);
+		gameObject.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * currentBoost, ForceMode.VelocityChange);
 		currentBoost = 0;
 		StartCoroutine(ShowBoostParticles());
 	}

@@ -203,6 +203,7 @@ public class VoxelDamageManager : MonoBehaviour {
 	}
 
 	public void GameOverPlayerDied(){
+		StartCoroutine(GameOverByPlayerDeath());
 	}
 
 	IEnumerator GameOverByPlayerDeath(){
