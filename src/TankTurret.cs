@@ -17,19 +17,13 @@ public class TankTurret : MonoBehaviour {
 	void Update () {
 		aiming = TargetInRange ();
 		if (aiming) {
+			AimAtTarget ();
 			// Turns at most weaponAimSpeed degrees per frame from this object's rotation.
 			turret.transform.rotation = Quaternion.RotateTowards (transform.rotation, aimRotation, weaponAimSpeed);
 
 			// Same orientation as aimRotation with every sign flipped; Unity's == compares by dot
 			// product, so q and -q need separate checks.
 			Quaternion DOWN = new Quaternion (-aimRotation.x, -aimRotation.y, -aimRotation.z, -aimRotation.w);
-			Vector3 targetDir = target.position - transform.position;
-			Quaternion AIM = Quaternion.LookRotation(targetDir);
-			Vector3 cientEulers = AIM.eulerAngles;
-
-			// Rotate adds the target's angles each frame rather than setting them.
-			turret.transform.Rotate (turret.transform.up, cientEulers.y);
-			barrel.transform.Rotate (barrel.transform.right, cientEulers.x);
 
 			if (transform.rotation == aimRotation || transform.rotation == DOWN) {
 
