@@ -66,8 +66,11 @@ public class HighwayManager : ALRORIOSingleton<HighwayManager> {
 	/// <summary>
 	/// Sent by name from VoxelDamageManager with the voxels the player's car lost. The player's health
 	/// is its car's totalHP less that damage; at zero the run ends through the player's death path.
+	/// In the voxel arena, its own manager keeps the player's health instead.
 	/// </summary>
 	public void UpdatePlayerHealthHighway(int amount) {
+		if(GetComponent<VoxelArenaManager>() != null)
+			return;
 		VoxelDamageManager vdm = ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<VoxelDamageManager>();
 		playerDamage += amount;
 		if(playerDamage >= vdm.totalHP && ALRORIOSingleton<GameManager>.I.inGame) {

@@ -415,6 +415,8 @@ public static class Scenes
 		car.tag = "OtherPlayerCar";
 		car.AddComponent<TrafficCarController>().lineIndex = lane;
 		return car.GetComponent<Collider>();
+	}
+
 	// Traffic and tanks
 	public static TankShell Shell(bool prefab)
 	{

@@ -243,8 +243,8 @@ namespace UnityEngine
 			foreach (Invocation inv in mb.invokes.ToArray())
 			{
 				if (inv.due > Time.time + 1e-4f || !mb.invokes.Contains(inv)) continue;
-				if (inv.rate < 0f) mb.invokes.Remove(inv);
-				else inv.due += Math.Max(inv.rate, FrameTime * Time.timeScale);
+				if (inv.rate <= 0f) mb.invokes.Remove(inv);
+				else inv.due += inv.rate;
 				if (!mb.destroyed) Call(mb, inv.method, null, true);
 			}
 		}
