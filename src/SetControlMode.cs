@@ -21,6 +21,7 @@ public class SetControlMode : MonoBehaviour {
 			ti.useTilt = false;
 			ti.useArrows = false;
 			
+			ti.sw.steeringWheel.enabled = true;
 			ti.wheelControls.SetActive (true);
 			ti.arrowControls.SetActive (false);
 		}
@@ -28,7 +29,7 @@ public class SetControlMode : MonoBehaviour {
 	public void SetArrows(){
 	ti.useArrows = true;
 	ti.useTilt = false;
-	// The steering wheel component is disabled here, but SetTilt never enables it again.
+	// The steering wheel component is disabled here; SetTilt(false) enables it again.
 	ti.sw.steeringWheel.enabled = false;
 	
 	ti.arrowControls.SetActive(true);

@@ -15,7 +15,7 @@ public Text speedLabel;
 	
 	// Update is called once per frame
 	void Update () {
-	// The factor 3.6 gives km/h, though the label reads mph; 10 m/s shows as 36.
-	speedLabel.text = "Speed: "  + Mathf.FloorToInt(Mathf.Abs(vc.speed * 3.6f)).ToString() + " mph";
+	// The factor 3.6 gives km/h; 10 m/s shows as 36.
+	speedLabel.text = "Speed: "  + Mathf.FloorToInt(Mathf.Abs(vc.speed * 3.6f)).ToString() + " km/h";
 	}
 }

@@ -13,9 +13,8 @@ public class TiltInput : MonoBehaviour {
 	public SteeringWheel sw;
 
 	/// <summary>
-	/// Tilt steers in place of the wheel, so the wheel's input is switched off.
+	/// Called once SetControlMode has shown the tilt panel; the panel needs nothing more here.
 	/// </summary>
 	public void PrepareTiltUI() {
-		sw.steeringWheel.enabled = false;
 	}
 }

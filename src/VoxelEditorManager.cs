@@ -13,18 +13,14 @@ public class VoxelEditorManager : MonoBehaviour {
 
 	public ClickAction activeClickAction;
 
-	/// <summary>
-	/// The editable vehicles, in the showroom's car index order.
-	/// </summary>
-	public GameObject[] vehicles;
 	public Volume editedVolume;
 
 	/// <summary>
-	/// EditorMenuHelper stores the index without the prefs prefix.
+	/// Places the player car the showroom showed; EditorMenuHelper stores its index without the prefs prefix.
 	/// </summary>
 	void Start () {
 		int index = PlayerPrefs.GetInt("editingVehicleIndex");
-		GameObject vehicle = (GameObject)Instantiate(vehicles[index], transform.position, transform.rotation);
+		GameObject vehicle = (GameObject)Instantiate(VehicleList.Instance.playerCars[index], transform.position, transform.rotation);
 		editedVolume = vehicle.GetComponentInChildren<Volume>();
 	}
 }

@@ -156,4 +156,49 @@ public static class Scenes
 		MainMenuScene.Fill(p);
 		return p;
 	}
+
+	// driving aids and voxel editor
+	// The player car at (10,0,0), GameManager's playerObject, with brake lights, blob shadow, InteriorCamPos at (0,1,0.5) and
+	// trigger sensors Up, Down, Left, Right; the interior camera, the alert UI and the speed label.
+	public static GameObject HudScene()
+	{
+		var car = new GameObject("Player", typeof(Rigidbody), typeof(EVP.VehicleController));
+		car.tag = "Player";
+		car.transform.position = new Vector3(10, 0, 0);
+		new GameObject("GameManagers").AddComponent<GameManager>().playerObject = car;
+		var bl = car.AddComponent<EVP_BrakeLights>();
+		bl.leftBrake = GameChild("L", car.transform, true, typeof(Light)).GetComponent<Light>();
+		bl.rightBrake = GameChild("R", car.transform, true, typeof(Light)).GetComponent<Light>();
+		GameChild("BlobShadow", car.transform, true, typeof(Projector));
+		car.AddComponent<BlobFollow>();
+		var pos = GameChild("InteriorCamPos", car.transform, true);
+		pos.tag = "InteriorCamPos";
+		pos.transform.localPosition = new Vector3(0, 1, 0.5f);
+		foreach (var n in new[] { "Up", "Down", "Left", "Right" })
+			GameChild(n, car.transform, true, typeof(BoxCollider), typeof(CollideDetect)).GetComponent<Collider>().isTrigger = true;
+		MainMenuScene.Add<InteriorCamera>("InteriorCamera").mainCamObjectParent.AddComponent<VehicleCamera>();
+		MainMenuScene.Add<UIAlerts>("AlertUI").gameObject.tag = "AlertUI";
+		MainMenuScene.Add<SpeedUI>("SpeedUI");
+		return car;
+	}
+
+	// The editor scene: player cars Car0, Car1 each with a voxel volume, the manager at (0,0,10), the tap actions on a camera
+	// at the origin looking along z.
+	public static LeanTapActions VoxelEditor()
+	{
+		MainMenuScene.Add<VehicleList>("VehicleList").playerCars = new[] { VoxelCar("Car0"), VoxelCar("Car1") };
+		var vem = new GameObject("VoxelEditorManager").AddComponent<VoxelEditorManager>();
+		vem.transform.position = new Vector3(0, 0, 10);
+		var tap = MainMenuScene.Add<LeanTapActions>("Main Camera");
+		(tap.vca = tap.gameObject.AddComponent<VoxelClickActions>()).vem = tap.vem = vem;
+		tap.mainCam = tap.gameObject.AddComponent<Camera>();
+		return tap;
+	}
+
+	static GameObject VoxelCar(string n)
+	{
+		var car = Host.MakePrefab(new GameObject(n));
+		GameChild("Body", car.transform, true, typeof(PicaVoxel.Volume));
+		return car;
+	}
 }
