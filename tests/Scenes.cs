@@ -442,6 +442,8 @@ public static class Scenes
 		l.transform.SetParent(ui.transform);
 		l.GetComponent<TankLockTarget>().lockOnColor = Color.red;
 		return ui;
+	}
+
 	// driving aids and voxel editor
 	// The player car at (10,0,0), GameManager's playerObject, with brake lights, blob shadow, InteriorCamPos at (0,1,0.5) and
 	// trigger sensors Up, Down, Left, Right; the interior camera, the alert UI and the speed label.
