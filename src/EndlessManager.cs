@@ -182,7 +182,7 @@ public class EndlessManager : MonoBehaviour {
 	}
 
 	IEnumerator ShowTakenPoints(){
-	takenPointsLabel.GetComponentInChildren<Text>(true).text = "+" + addOnTime + " sec added!";
+	takenPointsLabel.GetComponentInChildren<Text>().text = "+" + addOnTime + " sec added!";
 		takenPointsLabel.SetActive(true);
 	yield return new WaitForSeconds(0.6f);
 		takenPointsLabel.SetActive(false);
