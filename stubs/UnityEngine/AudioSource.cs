@@ -30,7 +30,7 @@ namespace UnityEngine
 
 		void Begin(AudioClip c)
 		{
-			if (!isActiveAndEnabled || c == null)
+			if (!enabled || !gameObject.activeInHierarchy || c == null)
 				return;
 			playing = c;
 			startTime = Time.time;

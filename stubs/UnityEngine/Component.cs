@@ -18,7 +18,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
@@ -30,7 +29,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -41,7 +39,6 @@ namespace UnityEngine
 			get { return on; }
 			set { if (on == value) return; on = value; Host.Refresh(gameObject); }
 		}
-		public bool isActiveAndEnabled { get { return on && gameObject.activeInHierarchy; } }
 	}
 
 	public class Coroutine : YieldInstruction
@@ -68,8 +65,6 @@ namespace UnityEngine
 			invokes = new List<Host.Invocation>();
 		}
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Host.Method(this, methodName, 0).Invoke(this, null)); }
-		public Coroutine StartCoroutine(string methodName, object value) { return StartCoroutine((IEnumerator)Host.Method(this, methodName, 1).Invoke(this, new[] { value })); }
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (!gameObject.activeInHierarchy)
@@ -84,17 +79,9 @@ namespace UnityEngine
 			return co;
 		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.done = true; coroutines.Remove(routine); } }
-		public void StopCoroutine(IEnumerator routine) { coroutines.RemoveAll(c => { if (c.routine != routine) return false; c.done = true; return true; }); }
-		public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => { if (!c.routine.GetType().Name.Contains("<" + methodName + ">")) return false; c.done = true; return true; }); }
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
 
 		public void Invoke(string methodName, float time) { invokes.Add(new Host.Invocation { method = methodName, due = Time.time + time, rate = -1 }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new Host.Invocation { method = methodName, due = Time.time + time, rate = repeatRate }); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
-		public bool IsInvoking() { return invokes.Count > 0; }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -34,7 +34,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			clock += Time.deltaTime;
 			Time.time = (float)clock;
-			Time.unscaledTime += FrameTime;
 			for (bool more = true; more; )
 			{
 				more = false;
@@ -86,7 +85,7 @@ namespace UnityEngine
 			buildList.Clear();
 			pendingLoad = null;
 			clock = 0;
-			Time.time = Time.unscaledTime = levelLoadTime = 0f;
+			Time.time = levelLoadTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Application.loadedLevel = 0;
@@ -150,7 +149,7 @@ namespace UnityEngine
 				Debug.LogError("Scene '" + wanted + "' couldn't be loaded because it has not been added to the build settings");
 				return;
 			}
-			foreach (GameObject go in scene.Where(g => g.transform.parent == null && !g.keepOnLoad && !g.destroyed).ToList()) DestroyNow(go);
+			foreach (GameObject go in scene.Where(g => g.transform.parent == null && !g.destroyed).ToList()) DestroyNow(go);
 			Application.loadedLevel = index;
 			Application.loadedLevelName = buildList[index].Key;
 			levelLoadTime = Time.time;

@@ -36,11 +36,6 @@ namespace UnityEngine
 			Host.ScheduleDestroy(obj, Time.time + t);
 		}
 		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object obj)
-		{
-			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-		}
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
@@ -92,7 +87,6 @@ namespace UnityEngine
 			top.name = root.name + "(Clone)";
 			top.transform.parentTransform = null;
 			foreach (GameObject g in gos) ((GameObject)map[g]).prefab = false;
-			top.keepOnLoad = false;
 			Host.AddToScene(top);
 			return top;
 		}

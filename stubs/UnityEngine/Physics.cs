@@ -12,20 +12,15 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
 	}
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
-		public float radius = 0.5f;
 	}
 
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 	}
 
 	public class WheelCollider : Collider
@@ -41,7 +36,6 @@ namespace UnityEngine
 		public float mass = 1f;
 		public bool isKinematic;
 		public bool detectCollisions = true;
-		public bool useGravity = true;
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode) { velocity += Change(force, mode); }

@@ -4,14 +4,12 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float timeScale = 1f;
-		public static float unscaledDeltaTime { get { return Host.FrameTime; } }
 		public static float deltaTime { get { return Host.FrameTime * timeScale; } }
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime = 0.02f;
 		public static float time { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static float timeSinceLevelLoad { get { return time - Host.levelLoadTime; } }
-		public static int frameCount { get; internal set; }
+		internal static int frameCount;
 	}
 
 	public class YieldInstruction
@@ -24,11 +22,4 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
 }
