@@ -21,13 +21,11 @@ public static class RealTimeRoom {
 	public static bool inRoom;
 	public static int minOpponents;
 	public static int maxOpponents;
-	public static int variant;
 	public static string participantId = "self";
 
 	public static void StartQuickMatch(int minOpponentCount, int maxOpponentCount, int matchVariant) {
 		minOpponents = minOpponentCount;
 		maxOpponents = maxOpponentCount;
-		variant = matchVariant;
 		searching = true;
 	}
 
@@ -84,7 +82,7 @@ public static class RealTimeRoom {
 		sent.Clear();
 		searching = false;
 		inRoom = false;
-		minOpponents = maxOpponents = variant = 0;
+		minOpponents = maxOpponents = 0;
 		participantId = "self";
 	}
 }

@@ -27,16 +27,12 @@ public class SAICSmartAICar : MonoBehaviour {
 }
 
 /// <summary>
-/// The path follower: whether it is stopped. A struct, so each copied car has its own.
+/// The path follower. The car does not drive here, so stopping and resuming it change nothing.
 /// </summary>
 public struct SAICNavigator {
-	public bool isStopped;
-
 	public void Stop() {
-		isStopped = true;
 	}
 
 	public void Resume() {
-		isStopped = false;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AudioSource (plays nothing; it is playing for the clip's length, or until stopped).
+// Stand-in for the Unity engine: AudioSource (plays nothing; it is playing for the clip's length, or until disabled).
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
@@ -26,7 +26,6 @@ namespace UnityEngine
 
 		public void Play() { Begin(clip); }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { Begin(clip); }
-		public void Stop() { playing = null; }
 
 		void Begin(AudioClip c)
 		{

@@ -8,20 +8,6 @@ namespace UnityEngine
 		public int pixelWidth { get { return 1280; } }
 		public int pixelHeight { get { return 720; } }
 
-		public static Camera main
-		{
-			get
-			{
-				foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera"))
-				{
-					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled)
-						return c;
-				}
-				return null;
-			}
-		}
-
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Random (int Range excludes max, float Range includes it).
+// Stand-in for the Unity engine: Random (Range excludes max).
 namespace UnityEngine
 {
 	public static class Random
@@ -6,8 +6,6 @@ namespace UnityEngine
 		static System.Random rng = new System.Random();
 
 		public static void InitState(int seed) { rng = new System.Random(seed); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
-		public static float Range(float min, float max) { return min + (max - min) * (float)rng.NextDouble(); }
 	}
 }

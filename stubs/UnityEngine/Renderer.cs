@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Renderer (draws nothing; material(s) are per-renderer copies made on first access).
+// Stand-in for the Unity engine: Renderer (draws nothing; materials are per-renderer copies made on first access).
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -12,13 +12,7 @@ namespace UnityEngine
 			get { return (Material[])shared.Clone(); }
 			set { shared = (Material[])value.Clone(); instancedBy = 0; }
 		}
-		public Material sharedMaterial
-		{
-			get { return shared.Length > 0 ? shared[0] : null; }
-			set { sharedMaterials = new[] { value }; }
-		}
 		public Material[] materials { get { Instance(); return sharedMaterials; } }
-		public Material material { get { Instance(); return sharedMaterial; } }
 
 		// Instantiate copies the fields; the copy's own id differs, so it makes its own copies.
 		void Instance()

@@ -37,7 +37,7 @@ namespace UnityEngine
 			Dictionary<string, long> scores;
 			if (!user.authenticated || !boards.TryGetValue(leaderboardID, out scores))
 				scores = new Dictionary<string, long>();
-			callback(scores.OrderByDescending(s => s.Value).Select(s => (IScore)new Score(leaderboardID, s.Value, s.Key)).ToArray());
+			callback(scores.OrderByDescending(s => s.Value).Select(s => (IScore)new Score(s.Value, s.Key)).ToArray());
 		}
 
 		public static void ShowLeaderboardUI() { ShowLeaderboardUI(""); }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the ad service's ShowResult.
 namespace UnityEngine.Advertisements
 {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Finished }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine.SocialPlatforms
 	public class LocalUser : ILocalUser
 	{
 		public bool authenticated { get; private set; }
-		public string userName { get { return "Player"; } }
 		public string id { get { return "local"; } }
 
 		public void Authenticate(Action<bool> callback)

@@ -3,7 +3,7 @@ namespace UnityEngine.UI
 {
 	public struct ColorBlock
 	{
-		public Color normalColor, highlightedColor, pressedColor, disabledColor;
+		public Color normalColor, highlightedColor, disabledColor;
 
 		public static ColorBlock defaultColorBlock
 		{
@@ -13,7 +13,6 @@ namespace UnityEngine.UI
 				{
 					normalColor = new Color(1f, 1f, 1f),
 					highlightedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f),
-					pressedColor = new Color(0.7843137f, 0.7843137f, 0.7843137f),
 					disabledColor = new Color(0.7843137f, 0.7843137f, 0.7843137f, 0.5019608f)
 				};
 			}
