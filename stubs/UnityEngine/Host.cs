@@ -132,9 +132,7 @@ namespace UnityEngine
 			var targets = new List<GameObject> { self.gameObject };
 			Rigidbody rb = self.attachedRigidbody;
 			if (rb != null && rb.gameObject != self.gameObject) targets.Add(rb.gameObject);
-			foreach (GameObject go in targets)
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy) Call(mb, message, arg, true);
+			foreach (GameObject go in targets) go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
 		internal static void RequestLoad(object scene) { pendingLoad = scene; }
