@@ -162,4 +162,16 @@ public class VoxelArenaTests : SceneTest
 		Assert.Contains(opp.position, vam.spawnPositions.Take(2).Select(t => t.position));
 		Assert.Empty(Host.Exceptions);
 	}
+
+	[Fact]
+	public void ASpawnTickWhileTakenPickupsStillSitOnTheirPointsSpawnsOnTheFreePoint()
+	{
+		var pu = Scenes.VoxelArena().GetComponent<PowerUpManagerVoxel>();
+		Host.Run(7.8f);
+		Transform free = pu.powerPositions.Cast<Transform>().Single(t => t.childCount == 0);
+		foreach (var p in pu.powerPositions.GetComponentsInChildren<PowerUpVoxel>()) Host.BeginContact(p.GetComponent<Collider>(), Body(Player()));
+		Host.Run(0.3f);
+		Assert.Empty(Host.Exceptions);
+		Assert.NotNull(free.GetComponentInChildren<PowerUpVoxel>());
+	}
 }
