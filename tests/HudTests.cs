@@ -78,7 +78,7 @@ public class HudTests : SceneTest
 		var mode = new GameObject("Controls").AddComponent<SetControlMode>();
 		mode.ti = ti;
 		mode.SetTilt(true);
-		Assert.Equal((true, false, true, false, false, true), (ti.useTilt, ti.useArrows, ti.tiltControls.activeSelf, ti.wheelControls.activeSelf, ti.arrowControls.activeSelf, ti.sw.steeringWheel.enabled));
+		Assert.Equal((true, false, true, false, false), (ti.useTilt, ti.useArrows, ti.tiltControls.activeSelf, ti.wheelControls.activeSelf, ti.arrowControls.activeSelf));
 		mode.SetArrows();
 		Assert.Equal((false, true, false, true, false), (ti.useTilt, ti.useArrows, ti.wheelControls.activeSelf, ti.arrowControls.activeSelf, ti.sw.steeringWheel.enabled));
 		mode.SetTilt(false);

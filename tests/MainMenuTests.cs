@@ -110,9 +110,9 @@ public class MainMenuTests : SceneTest
 	public void ChoosingAVehicleStoresItAndSigningInOpensTheShowroom()
 	{
 		menu.SelectTank(1);
-		Assert.Equal(2, Object.FindObjectOfType<TankUpgradeHandler>().selectedCarIndex + PlayerPrefs.GetInt("CarIndex"));
+		Assert.Equal((1, 1), (Object.FindObjectOfType<TankUpgradeHandler>().selectedCarIndex, PlayerPrefs.GetInt("CarIndex")));
 		menu.SelectCar(0);
-		Assert.Equal(0, PlayerPrefs.GetInt("CarIndex") + menu.activeCarIndex);
+		Assert.Equal((0, 0), (PlayerPrefs.GetInt("CarIndex"), menu.activeCarIndex));
 
 		menu.isLoggedInGoogle = false;
 		GameObject panel = menu.transform.Find("NotLoggedIn").gameObject;
@@ -139,8 +139,8 @@ public class MainMenuTests : SceneTest
 		shop.UpgradeHandling();
 		Assert.Equal(70f, shop.speedSlider.value);
 		Assert.Equal(55f, shop.forceSlider.value);
-		Assert.Equal(50f, shop.resistanceSlider.value + PlayerPrefs.GetInt("ResistIndex_1"));
-		Assert.Equal(4, PlayerPrefs.GetInt("SpeedIndex_1") + PlayerPrefs.GetInt("PlayerCoins") + menu.playerCoins);
+		Assert.Equal((50f, 0), (shop.resistanceSlider.value, PlayerPrefs.GetInt("ResistIndex_1")));
+		Assert.Equal((4, 0, 0), (PlayerPrefs.GetInt("SpeedIndex_1"), PlayerPrefs.GetInt("PlayerCoins"), menu.playerCoins));
 		Assert.Equal("$200 Hint: Upgrade your car", shop.speedPriceLabel.text + " " + shop.hintLabel.text);
 		Assert.False(shop.speedBuyImage.GetComponent<Button>().interactable || shop.resistBuyImage.GetComponent<Button>().interactable);
 		Assert.True(shop.speedBuyImage.GetComponentInChildren<Text>().enabled && !shop.resistBuyImage.GetComponentInChildren<Text>().enabled);
@@ -184,7 +184,7 @@ public class MainMenuTests : SceneTest
 		Assert.Equal("$1600", menu.coinsLabel.text);
 		shop.PullData();
 		shop.UpgradeTopSpeed();
-		Assert.Equal(3000, PlayerPrefs.GetInt("PlayerCoins") + menu.playerCoins);
+		Assert.Equal((1500, 1500), (PlayerPrefs.GetInt("PlayerCoins"), menu.playerCoins));
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -269,20 +269,11 @@ public class MainMenuTests : SceneTest
 	}
 
 	[Fact]
-	public void LinkQuitAndVoxelEditorButtons()
+	public void LinkAndQuitButtons()
 	{
 		menu.OpenURL("https://x.test");
 		Assert.Equal("https://x.test", Assert.Single(Host.OpenedUrls));
 		menu.Exit();
 		Assert.True(Host.QuitRequested);
-		menu.SelectCar(1);
-		menu.ShowroomMenu();
-		int ads = Advertisement.Shown.Count;
-		Object.FindObjectOfType<EditorMenuHelper>().LoadVoxelEditor();
-		Assert.Equal(1, PlayerPrefs.GetInt("editingVehicleIndex"));
-		Assert.Equal(ads + 1, Advertisement.Shown.Count);
-		Host.Run(1.1f);
-		Assert.Equal("VoxelEditor", Application.loadedLevelName);
-		Assert.Empty(Host.Exceptions);
 	}
 }

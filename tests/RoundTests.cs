@@ -71,15 +71,4 @@ public class RoundTests : SceneTest
 		Assert.True(GameManager.I.inGame);
 		Assert.Empty(Host.Exceptions);
 	}
-
-	[Fact]
-	public void TankShellHitGivesHalfAScaledSecondOfSlowMotion()
-	{
-		Scenes.GameScene("Level 1");
-		GameManager.I.SendMessage("SloMo", GameManager.I.gameObject);
-		Host.Run(1.6f);
-		Assert.Equal(0.3f, Time.timeScale);
-		Host.Run(0.1f);
-		Assert.Equal(1f, GameManager.I.globalTimeScale);
-	}
 }

@@ -27,7 +27,9 @@ public static class Scenes
 		var vehicles = MainMenuScene.Add<VehicleList>("VehicleList");
 		vehicles.playerCars = new[] { GameCar("Car0"), GameCar("Car1") };
 		vehicles.playerTanks = new[] { GameCar("Tank0") };
-		new GameObject("GameManagers", typeof(GameManager), typeof(TimeManager), typeof(ScoreManager)).GetComponent<GameManager>().vcc = MainMenuScene.Add<WarpBoost>("VehicleCamera").gameObject;
+		var gm = new GameObject("GameManagers", typeof(GameManager), typeof(TimeManager), typeof(ScoreManager)).GetComponent<GameManager>();
+		gm.vcc = MainMenuScene.Add<WarpBoost>("VehicleCamera").gameObject;
+		gm.overrideMultiplayer = true;
 		var sim = MainMenuScene.Add<SimulatorManager>("SimulatorManager");
 		Type[] level = { typeof(LevelTime), typeof(LevelScore) };
 		sim.gameObject.AddComponent<SimpleLevelManager>().levels = new[] { GameChild("Level 1", sim, true, level), GameChild("Level 2", sim, true, level) };
@@ -195,6 +197,7 @@ public static class Scenes
 		new GameObject("Music", typeof(AudioSource), typeof(Soundtracks));
 		var menu = MainMenuScene.Add<MenuHandlerGameplay>("Menu");
 		menu.blastSFX = menu.coinsSFX = menu.batterySFX = AudioClip.Create("sfx", 1, 1, 10, false);
+		menu.gameoverCanvas.SetActive(false);
 		var m = new GameObject("GameManagers", typeof(GameManager), typeof(TimeManager), typeof(AdManager), typeof(SimulatorManager), typeof(HighwayManager), typeof(WeaponPowerUpManager));
 		m.AddComponent<SimpleLevelManager>().levels = new GameObject[0];
 		var pu = m.AddComponent<PowerUpManagerVoxel>();
@@ -242,7 +245,12 @@ public static class Scenes
 		GameObject place = VoxelChild(car, "WeaponPlace");
 		for (int i = 0; i < 2; i++) VoxelChild(place, "Gun" + i).SetActive(false);
 		place.AddComponent<VehicleWeaponManager>();
-		if (vdm.isPlayer) MainMenuScene.Fill(car.AddComponent<PlayerHandler>());
+		if (vdm.isPlayer)
+		{
+			var boost = car.AddComponent<PlayerHandler>();
+			MainMenuScene.Fill(boost);
+			boost.boostParticles.SetActive(false);
+		}
 		else
 		{
 			car.AddComponent<SAICSmartAICar>();
@@ -264,6 +272,7 @@ public static class Scenes
 		p.isCoin = name == "Coin";
 		p.power = p.radius = 5;
 		MainMenuScene.Fill(p);
+		p.explodeParticle.SetActive(false);
 		return go;
 	}
 

@@ -124,13 +124,13 @@ public class TankTests : SceneTest
 		var turret = new GameObject("Tank", typeof(Turret_CS)) { tag = "Turret" }.GetComponent<Turret_CS>();
 		PlayerPrefs.SetString("isSpecial", "Yes");
 		var ui = Scenes.TankControls();
-		Host.Frame();
+		Host.Run(2.9f);
 		Assert.True(ui.shootUI.activeSelf && ui.lockUI.activeSelf && !ui.nitroUI.activeSelf && !ui.nitroUpUI.activeSelf);
 		var lk = ui.lockUI.GetComponent<TankLockTarget>();
 		lk.LockToggleOnClick();
-		Assert.False(lk.canSeek || turret.canSeek);
+		Assert.True(!lk.canSeek && lk.tcs == null);
 		Assert.Equal(Color.red, lk.GetComponent<Button>().colors.normalColor);
-		Host.Run(3);
+		Host.Run(0.2f);
 		lk.LockToggleOnClick();
 		Assert.True(lk.canSeek && turret.canSeek);
 		Assert.Equal(lk.lockOffColor, lk.GetComponent<Button>().colors.normalColor);

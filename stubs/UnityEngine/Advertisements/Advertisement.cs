@@ -8,13 +8,11 @@ namespace UnityEngine.Advertisements
 	{
 		public static readonly List<string> Shown = new List<string>();
 
-		public static bool IsReady(string placementId = null) { return true; }
-		public static void Show(string placementId = null, ShowOptions showOptions = null)
+		public static bool IsReady() { return true; }
+		public static void Show()
 		{
-			Shown.Add(placementId ?? "video");
-			Console.WriteLine("[ads] showing " + (placementId ?? "video"));
-			if (showOptions != null && showOptions.resultCallback != null)
-				showOptions.resultCallback(ShowResult.Finished);
+			Shown.Add("video");
+			Console.WriteLine("[ads] showing video");
 		}
 
 		public static class Banner
@@ -26,7 +24,7 @@ namespace UnityEngine.Advertisements
 				Showing = true;
 				Console.WriteLine("[ads] banner " + placementId);
 			}
-			public static void Hide(bool destroy = false) { Showing = false; }
+			public static void Hide() { Showing = false; }
 		}
 
 		internal static void ResetForHost()
