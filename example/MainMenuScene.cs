@@ -21,7 +21,7 @@ public static class MainMenuScene
 		vehicles.opponentCars = new[] { Prefab("Opponent0") };
 		Add<AudioSource>("Music").gameObject.AddComponent<Soundtracks>();
 		Add<AdManager>("AdManager");
-		Add<GPGSActions>("GPGSActions");
+		Add<GPGSActions>("GPGSActions").lead_ID = "best_round";
 		Add<MenuLevelManager>("MenuLevelManager").unlockedLevelCount = 3;
 		Add<MPLevelManager>("MPLevelManager").mpLevels = new[] { new GameObject("Desert"), new GameObject("City") };
 		Add<TankUpgradeHandler>("TankUpgradeHandler");
@@ -47,6 +47,7 @@ public static class MainMenuScene
 			new GameObject("Text", typeof(Text)).transform.SetParent(buy.transform);
 		}
 		var menu = Add<MenuHandlerMainMenu>("MenuHandlerMainMenu");
+		menu.EnableMenu(menu.entranceMenu);
 		menu.musicSource = GameObject.Find("Music").GetComponent<AudioSource>();
 		menu.soundOnColor = Color.white;
 		menu.soundOffColor = Color.gray;

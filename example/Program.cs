@@ -34,7 +34,8 @@ public static class Program
 		PlayerPrefs.Save();
 	}
 
-	// A button's On Click: the named public method on the object's components, with an int, float, bool or string argument.
+	// A button's On Click: the named public method on the object's components, with an int, float, bool or string argument,
+	// or a GameObject: the pressed component's field of that name, as the button's inspector hands it.
 	static void Press(string[] words)
 	{
 		GameObject go = words.Length > 2 ? GameObject.Find(words[1]) : null;
@@ -43,9 +44,10 @@ public static class Program
 		{
 			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == words[2] && x.GetParameters().Length == (words.Length > 3 ? 1 : 0));
 			if (m == null) continue;
-			object[] args = words.Length > 3 ? new[] { Convert.ChangeType(words[3], m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) } : null;
-			try { m.Invoke(c, args); }
+			Type type = words.Length > 3 ? m.GetParameters()[0].ParameterType : null;
+			try { m.Invoke(c, type == null ? null : new[] { type == typeof(GameObject) ? (c.GetType().GetField(words[3]) ?? throw new FormatException()).GetValue(c) : Convert.ChangeType(words[3], type, CultureInfo.InvariantCulture) }); }
 			catch (TargetInvocationException e) { Console.WriteLine(e.InnerException); }
+			catch (Exception) { Console.WriteLine("usage: press OBJECT METHOD [ARG]: '" + words[3] + "' is no " + type.Name + " argument of " + words[2]); }
 			return;
 		}
 		Console.WriteLine("no method " + words[2] + " on " + words[1]);
@@ -55,6 +57,8 @@ public static class Program
 	{
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
 			Console.WriteLine(t.gameObject.name + ": " + t.text);
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (go.GetComponents<Component>().Length == 1) Console.WriteLine("open: " + go.name);
 		foreach (var p in PlayerPrefs.All.OrderBy(p => p.Key))
 			Console.WriteLine("PlayerPrefs " + p.Key + " = " + p.Value);
 	}

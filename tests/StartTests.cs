@@ -10,10 +10,10 @@ public class StartTests : SceneTest
 		string prefs = Path.GetTempFileName();
 		File.Delete(prefs);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
-		string output = Run("press MenuHandlerMainMenu SelectCar 1\npress MenuHandlerMainMenu OptionsMenu\nshow\nquit\n");
+		string output = Run("show\npress MenuHandlerMainMenu SelectCar one\npress MenuHandlerMainMenu SelectCar 1\npress MenuHandlerMainMenu OptionsMenu\nshow\nquit\n");
 		Assert.Contains("PlayerPrefs CarIndex = 1", output);
 		Assert.Contains("coinsLabel: $0", output);
-		Assert.True(UnityEngine.GameObject.Find("optionsMenu") != null);
+		Assert.InRange(output.IndexOf("usage: press"), 0, output.IndexOf("open: optionsMenu"));
 
 		UnityEngine.Host.Reset();
 		Assert.Contains("PlayerPrefs CarIndex = 1", Run("show\nquit\n"));
