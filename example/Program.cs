@@ -44,13 +44,26 @@ public static class Program
 		{
 			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == words[2] && x.GetParameters().Length == (words.Length > 3 ? 1 : 0));
 			if (m == null) continue;
-			Type type = words.Length > 3 ? m.GetParameters()[0].ParameterType : null;
-			try { m.Invoke(c, type == null ? null : new[] { type == typeof(GameObject) ? (c.GetType().GetField(words[3]) ?? throw new FormatException()).GetValue(c) : Convert.ChangeType(words[3], type, CultureInfo.InvariantCulture) }); }
+			object[] args = null;
+			if (words.Length > 3)
+			{
+				Type type = m.GetParameters()[0].ParameterType;
+				try { args = new[] { Argument(c, type, words[3]) }; }
+				catch (Exception) { Console.WriteLine("usage: press OBJECT METHOD [ARG]: '" + words[3] + "' is no " + type.Name + " argument of " + words[2]); return; }
+			}
+			try { m.Invoke(c, args); }
 			catch (TargetInvocationException e) { Console.WriteLine(e.InnerException); }
-			catch (Exception) { Console.WriteLine("usage: press OBJECT METHOD [ARG]: '" + words[3] + "' is no " + type.Name + " argument of " + words[2]); }
 			return;
 		}
 		Console.WriteLine("no method " + words[2] + " on " + words[1]);
+	}
+
+	static object Argument(Component c, Type type, string word)
+	{
+		if (type != typeof(GameObject)) return Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
+		FieldInfo field = c.GetType().GetField(word);
+		if (field == null) throw new FormatException();
+		return field.GetValue(c);
 	}
 
 	static void Show()
