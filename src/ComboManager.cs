@@ -105,8 +105,8 @@ public class ComboManager : MonoBehaviour {
 	public void RecordHit(string partName) {
 		this.lastHitTime = ALRORIOSingleton<TimeManager>.I.timer;
 
-		// A hit inside the window chains onto the combo and starts slow motion. A later hit only
-		// restarts the part list, so a single hit never triggers slow motion.
+		// A hit inside the window chains onto the combo and starts slow motion. A later hit
+		// restarts the part list and the damage sum, so a single hit never triggers slow motion.
 		if(ALRORIOSingleton<TimeManager>.I.timer - this.lastComboTime < this.timeStepMax) {
 			if(isCrashing == false) {
 				isCrashing = true;
@@ -132,6 +132,7 @@ public class ComboManager : MonoBehaviour {
 		}
 		else {
 			this.lastComboTime = this.lastHitTime;
+			this.lastComboDamage = 0;
 			this.partHitList = new string[1];
 			this.partHitList[0] = partName;
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using EVP;
 
@@ -217,9 +218,9 @@ public class DamageManager : MonoBehaviour {
 
 		string colorString = PlayerPrefs.GetString(VehicleList.Instance.getPrefsPrefix() + "current_color_carIndex_" + carIndex);
 		string[] colorStringHex = colorString.Split(',');
-		// Expects the saved string as three comma-separated floats (red, green, blue), parsed with
-		// float.Parse.
-		Color newColor = new Color(float.Parse(colorStringHex[0]),float.Parse(colorStringHex[1]),float.Parse(colorStringHex[2]));
+		// Expects the saved string as three comma-separated floats (red, green, blue) with a decimal
+		// point, whatever the device's locale.
+		Color newColor = new Color(float.Parse(colorStringHex[0], CultureInfo.InvariantCulture),float.Parse(colorStringHex[1], CultureInfo.InvariantCulture),float.Parse(colorStringHex[2], CultureInfo.InvariantCulture));
 
 		MeshRenderer[] renders = new MeshRenderer[this.gameObject.GetComponent<VehicleDamage>().meshes.Length];
 		

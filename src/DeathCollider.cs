@@ -9,12 +9,12 @@ public class DeathCollider : MonoBehaviour {
 		}
 
 	// AI cars are sent to a random arena spawn point. Random.Range with int bounds excludes the
-	// upper bound, so the last spawn position is never chosen; with one entry k is always 0.
+	// upper bound, so any spawn position can be chosen; with one entry k is always 0.
 	if (col.gameObject.tag == "Chasis" && col.transform.root.gameObject.tag == "OtherPlayerCar"){
 			VoxelArenaManager voxelArenaManager = ALRORIOSingleton<SimulatorManager>.I.GetComponent<VoxelArenaManager>(); 
 
 			int i = 0; 
-			int j = voxelArenaManager.spawnPositions.Length -1; 
+			int j = voxelArenaManager.spawnPositions.Length; 
 			
 			int k = Random.Range(i,j);
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Text;
+using System.Globalization;
 using UnityEngine.SocialPlatforms;
 
 /// <summary>
@@ -73,18 +74,19 @@ public class GPGSActions : ALRORIOSingleton<GPGSActions> {
 
 	/// <summary>
 	/// Wire format is 15 comma-separated fields: type, position xyz, Euler rotation xyz, velocity
-	/// xyz, steer, throttle, brake, forward flag, last checkpoint index. Floats carry two decimals,
-	/// so 12.345 goes out as "12.35". MP_GameManager.TryParseOpponentState reads this exact order.
+	/// xyz, steer, throttle, brake, forward flag, last checkpoint index. Floats carry two decimals
+	/// after a point in any locale, so 12.345 goes out as "12.35". MP_GameManager.TryParseOpponentState
+	/// reads this exact order.
 	/// </summary>
 	public void SendTransformUnreliable(string code, float ppX, float ppY, float ppZ, float prX, float prY, float prZ, float pvX, float pvY, float pvZ, float swI, float gI, float bI, bool forward, int lcp) {
-		string message =  code + "," + ppX.ToString("F2") + "," + ppY.ToString("F2") + "," + ppZ.ToString("F2") + "," + prX.ToString("F2") + "," + prY.ToString("F2") + "," + prZ.ToString("F2") + "," + pvX.ToString("F2") + "," + pvY.ToString("F2") + "," + pvZ.ToString("F2") + "," + swI.ToString("F2") + "," + gI.ToString("F2") + "," + bI.ToString("F2") + "," + forward.ToString() + "," + lcp.ToString();
+		string message =  code + "," + ppX.ToString("F2", CultureInfo.InvariantCulture) + "," + ppY.ToString("F2", CultureInfo.InvariantCulture) + "," + ppZ.ToString("F2", CultureInfo.InvariantCulture) + "," + prX.ToString("F2", CultureInfo.InvariantCulture) + "," + prY.ToString("F2", CultureInfo.InvariantCulture) + "," + prZ.ToString("F2", CultureInfo.InvariantCulture) + "," + pvX.ToString("F2", CultureInfo.InvariantCulture) + "," + pvY.ToString("F2", CultureInfo.InvariantCulture) + "," + pvZ.ToString("F2", CultureInfo.InvariantCulture) + "," + swI.ToString("F2", CultureInfo.InvariantCulture) + "," + gI.ToString("F2", CultureInfo.InvariantCulture) + "," + bI.ToString("F2", CultureInfo.InvariantCulture) + "," + forward.ToString() + "," + lcp.ToString();
 		byte[] messageData = System.Text.Encoding.UTF8.GetBytes(message);
 		RealTimeRoom.SendMessageToAll(false, messageData);
 	}
 
 
 	public void SendInputUnreliable(float steer, float throttle, float brake) {
-		string message = "I," + steer + "," + throttle + "," + brake;
+		string message = "I," + steer.ToString(CultureInfo.InvariantCulture) + "," + throttle.ToString(CultureInfo.InvariantCulture) + "," + brake.ToString(CultureInfo.InvariantCulture);
 		byte[] messageData = System.Text.Encoding.UTF8.GetBytes(message);
 		RealTimeRoom.SendMessageToAll(false, messageData);
 	}

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Runs one online match. It sends the local car state eight times per second, applies the
@@ -252,7 +253,7 @@ public class MP_GameManager : MonoBehaviour {
 			return false;
 		}
 		for (int i = 0; i < values.Length; i++) {
-			if (!float.TryParse(strArr[i + 1], out values[i])) {
+			if (!float.TryParse(strArr[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out values[i])) {
 				return false;
 			}
 		}

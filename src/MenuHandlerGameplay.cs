@@ -176,7 +176,8 @@ public class MenuHandlerGameplay : MonoBehaviour
 		//Backbutton
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{	
-			// Back only acts during a run. It ends the run as a failure after a 1 s scaled wait.
+			// Back only acts during a run. It restores normal speed, so a paused game ends too, and
+			// ends the run as a failure after a 1 s wait.
 			if(ALRORIOSingleton<GameManager>.I.inGame)
 				StartCoroutine(ShowQuitDelayed());
 		}
@@ -190,6 +191,7 @@ public class MenuHandlerGameplay : MonoBehaviour
 	
 	IEnumerator ShowQuitDelayed()
 	{
+		Time.timeScale = 1;
 		yield return new WaitForSeconds(1f);
 		ALRORIOSingleton<GameManager>.I.EndGame("Fail");
 	}
@@ -307,11 +309,11 @@ public class MenuHandlerGameplay : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// GetInt returns 0 for a missing key, so the first press turns sound on.
+	/// A missing key counts as sound on, as in Start, so the first press turns sound off.
 	/// </summary>
 	public void EnableSound()
 	{
-		if(PlayerPrefs.GetInt(VehicleList.Instance.getPrefsPrefix() + "PlayerVolume") == 0)
+		if(PlayerPrefs.GetInt(VehicleList.Instance.getPrefsPrefix() + "PlayerVolume", 1) == 0)
 		{
 			PlayerPrefs.SetInt(VehicleList.Instance.getPrefsPrefix() + "PlayerVolume", 1);
 			

@@ -193,7 +193,7 @@ public class MenuHandlerMainMenu : MonoBehaviour
 		DisplayingGUI();
 		
 		//Backbutton
-		if(Input.GetKeyDown(KeyCode.Escape) && !showroomMenuOn && !upgradeMenuOn && !customizeMenuOn && !upgradeMenuOn)
+		if(Input.GetKeyDown(KeyCode.Escape) && !showroomMenuOn && !upgradeMenuOn && !customizeMenuOn && !tuningMenuOn && !tankMenuOn && !tankSelectMenuOn)
 		{	
 			StartCoroutine(ShowExitDelayed());
 		}
@@ -247,7 +247,8 @@ public class MenuHandlerMainMenu : MonoBehaviour
 	//Menu tabs methods
 	public void OptionsMenu()
 	{
-		// Opening options also closes the graphics menu, so only one of the two is visible.
+		// Opening options also closes the graphics menu, so only one of the two is visible, and
+		// brings back the logo and cross promo that the graphics menu hid.
 		if(!optionsMenuOn)
 		{
 			optionsMenu.SetActive(true);			
@@ -255,6 +256,8 @@ public class MenuHandlerMainMenu : MonoBehaviour
 			
 			graphicsMenu.SetActive(false);
 			graphicsMenuOn = false;		
+			logoTitle.SetActive(true);
+			crossPromo.SetActive(true);
 		}	
 		else
 		{
@@ -311,6 +314,7 @@ public class MenuHandlerMainMenu : MonoBehaviour
 			AudioListener.volume = 1f;
 			soundColors.normalColor = soundOnColor;
 			soundButton.colors = soundColors;
+			soundSprite.sprite = soundsONSprite;
 			soundsOn = true;
 		}
 		else
@@ -320,6 +324,7 @@ public class MenuHandlerMainMenu : MonoBehaviour
 			AudioListener.volume = 0f;
 			soundColors.normalColor = soundOffColor;
 			soundButton.colors = soundColors;
+			soundSprite.sprite = soundsOFFSprite;
 			soundsOn = false;
 		}
 	}

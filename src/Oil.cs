@@ -27,15 +27,15 @@ public class Oil : MonoBehaviour {
 		}
 		
 		// slippedOnce blocks repeat triggers until the slip ends. If the player is already
-		// sliding, it stays set and this hazard does not fire again.
+		// sliding, nothing starts and this hazard can fire again later.
 		if(col.transform.root.tag == "Player" && !slippedOnce)
 		{
-			slippedOnce = true;
 			GameObject p = ALRORIOSingleton<GameManager>.I.playerObject;
 			PlayerHandler ph = p.GetComponent<PlayerHandler>();				
           	
 			if(!ph.playerSliding)
 			{
+				slippedOnce = true;
 				ph.playerSliding = true;
 				StartCoroutine(SlipPlayer());
 			}

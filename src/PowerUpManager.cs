@@ -40,20 +40,20 @@ public class PowerUpManager : MonoBehaviour {
 
 		foreach (GameObject particularPowerUp in powerUps) {
 
-			// In special or survival mode, health power-ups are skipped and stay where they are in
-			// the scene.
+			// In special or survival mode, health power-ups are deactivated and not placed.
 			if ((isSpecial == "Yes" || isSurvival == "Yes") && particularPowerUp.GetComponent<PowerUp>().giveHealth) {
+				particularPowerUp.SetActive(false);
 				continue;
 			}
 
-			// Integer Random.Range excludes the max, so picks run from 0 to Length-2; e.g. 5
-			// points give 0–3. One point gives Range(0,0), which returns 0.
-			int spawnIndex = Random.Range (0, spawnPosition.Length - 1);
+			// Integer Random.Range excludes the max, so picks run from 0 to Length-1; e.g. 5
+			// points give 0–4.
+			int spawnIndex = Random.Range (0, spawnPosition.Length);
 			// Only one reroll is made, so an occupied point can be picked again and two items can
 			// share a parent.
 			if (spawnPosition [spawnIndex].transform.childCount > 0) {
 				Debug.Log ("Already occupied spawn transform, calculating new one...");
-				spawnIndex = Random.Range (0, spawnPosition.Length - 1);
+				spawnIndex = Random.Range (0, spawnPosition.Length);
 			}
 
 		particularPowerUp.transform.position = spawnPosition [spawnIndex].transform.position;
@@ -90,10 +90,10 @@ public class PowerUpManager : MonoBehaviour {
 		
 		foreach (GameObject particularCoin in coins) {
 
-			int spawnIndex = Random.Range (0, coinSpawnPosition.Length - 1);
+			int spawnIndex = Random.Range (0, coinSpawnPosition.Length);
 			if (coinSpawnPosition [spawnIndex].transform.childCount > 0) {
 				Debug.Log ("Already occupied spawn transform, calculating new one...");
-				spawnIndex = Random.Range (0, coinSpawnPosition.Length - 1);
+				spawnIndex = Random.Range (0, coinSpawnPosition.Length);
 			}
 			
 			particularCoin.transform.position = coinSpawnPosition [spawnIndex].transform.position;
@@ -103,11 +103,11 @@ public class PowerUpManager : MonoBehaviour {
 
 	IEnumerator AssignNewCoinPosition(GameObject g) {
 		
-		int cIndex = Random.Range (0, coinSpawnPosition.Length - 1);
+		int cIndex = Random.Range (0, coinSpawnPosition.Length);
 		
 		if (coinSpawnPosition [cIndex].transform.childCount > 0) {
 			Debug.Log ("Already occupied spawn transform, calculating new one...");
-			cIndex = Random.Range (0, coinSpawnPosition.Length - 1);
+			cIndex = Random.Range (0, coinSpawnPosition.Length);
 		}
 		
 		g.transform.position = coinSpawnPosition [cIndex].transform.position;
@@ -122,11 +122,11 @@ public class PowerUpManager : MonoBehaviour {
 
 	IEnumerator AssignNewPowerUpPosition(GameObject g) {
 
-		int pIndex = Random.Range(0, spawnPosition.Length - 1);
+		int pIndex = Random.Range(0, spawnPosition.Length);
 
 		if (spawnPosition [pIndex].transform.childCount > 0) {
 			Debug.Log ("Already occupied spawn transform, calculating new one...");
-			pIndex = Random.Range(0, spawnPosition.Length - 1);
+			pIndex = Random.Range(0, spawnPosition.Length);
 		}
 
 		g.transform.position = spawnPosition [pIndex].transform.position;

@@ -106,8 +106,8 @@ public class PowerUpManagerVoxel : MonoBehaviour {
         //Randomly select one
 
         if (j == 0) return;
-        int saveme = Random.Range(0, powerUps.Length-1);
-        int rando = Random.Range(0, j - 1);
+        int saveme = Random.Range(0, powerUps.Length);
+        int rando = Random.Range(0, j);
         GameObject go = (GameObject)Instantiate(powerUps[saveme], powerPosition[rando].transform.position, powerPosition[rando].transform.rotation);
 
         // The spawned object is parented to its point, which marks that point as occupied for the
@@ -159,8 +159,8 @@ public class PowerUpManagerVoxel : MonoBehaviour {
         //Randomly spawn one
 
         if (j == 0) return;
-        int saveme = Random.Range(0, bombs.Length - 1);
-        int rando = Random.Range(0, j - 1);
+        int saveme = Random.Range(0, bombs.Length);
+        int rando = Random.Range(0, j);
         GameObject go = (GameObject)Instantiate(bombs[saveme], bombSpawnPosition[rando].transform.position, bombSpawnPosition[rando].transform.rotation);
 
         go.transform.parent = bombSpawnPosition[rando].transform;
@@ -209,8 +209,8 @@ public class PowerUpManagerVoxel : MonoBehaviour {
         //Randomly select one
 
         if (j == 0) return;
-        int saveme = Random.Range(0, healths.Length - 1);
-        int rando = Random.Range(0, j - 1);
+        int saveme = Random.Range(0, healths.Length);
+        int rando = Random.Range(0, j);
         GameObject go = (GameObject)Instantiate(healths[saveme], healthPosition[rando].transform.position, healthPosition[rando].transform.rotation);
 
         go.transform.parent = healthPosition[rando].transform;
@@ -251,8 +251,8 @@ public class PowerUpManagerVoxel : MonoBehaviour {
         }
 
         if (j == 0) return;
-        int saveme = Random.Range(0, coins.Length - 1);
-        int rando = Random.Range(0, j - 1);
+        int saveme = Random.Range(0, coins.Length);
+        int rando = Random.Range(0, j);
         GameObject go = (GameObject)Instantiate(coins[saveme], coinSpawnPosition[rando].transform.position, coinSpawnPosition[rando].transform.rotation);
 
         go.transform.parent = coinSpawnPosition[rando].transform;

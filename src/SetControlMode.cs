@@ -22,6 +22,7 @@ public class SetControlMode : MonoBehaviour {
 			ti.useArrows = false;
 			
 			ti.sw.steeringWheel.enabled = true;
+			ti.tiltControls.SetActive (false);
 			ti.wheelControls.SetActive (true);
 			ti.arrowControls.SetActive (false);
 		}
@@ -34,5 +35,6 @@ public class SetControlMode : MonoBehaviour {
 	
 	ti.arrowControls.SetActive(true);
 	ti.wheelControls.SetActive(false);
+	ti.tiltControls.SetActive(false);
 	}
 }

@@ -21,15 +21,14 @@ public class TankShellFire : MonoBehaviour {
 		
 		CheckReload ();
 		
-		// Firing here does not check Ready.
-		if (Input.GetKeyDown (KeyCode.G)) {
+		// The key fires only once reloaded, and firing starts the next reload.
+		if (Input.GetKeyDown (KeyCode.G) && Ready) {
 			FireProjectile();
+			Ready = false;
 		}
 		
 		// ReloadTimed grows 0.1 per frame, not per second, so reload speed depends on frame rate.
-		if(Ready)
-		{ Ready = false; }
-		else
+		if(!Ready)
 		{ ReloadTimed += .1; }
 		
 	}

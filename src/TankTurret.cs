@@ -18,14 +18,14 @@ public class TankTurret : MonoBehaviour {
 		aiming = TargetInRange ();
 		if (aiming) {
 			AimAtTarget ();
-			// Turns at most weaponAimSpeed degrees per frame from this object's rotation.
-			turret.transform.rotation = Quaternion.RotateTowards (transform.rotation, aimRotation, weaponAimSpeed);
+			// Turns at most weaponAimSpeed degrees per frame from the turret's current rotation.
+			turret.transform.rotation = Quaternion.RotateTowards (turret.transform.rotation, aimRotation, weaponAimSpeed);
 
 			// Same orientation as aimRotation with every sign flipped; Unity's == compares by dot
 			// product, so q and -q need separate checks.
 			Quaternion DOWN = new Quaternion (-aimRotation.x, -aimRotation.y, -aimRotation.z, -aimRotation.w);
 
-			if (transform.rotation == aimRotation || transform.rotation == DOWN) {
+			if (turret.transform.rotation == aimRotation || turret.transform.rotation == DOWN) {
 
 				aiming = false;
 			}

@@ -71,9 +71,10 @@ public class VoxelArenaManager : MonoBehaviour {
 		greenText = greenTextLabel.GetComponentInChildren<Text>();
 
 		// Stored overrides only apply when positive; zero or missing keeps the inspector values.
+		// The cap stops at the pool's size, as only pooled opponents can be activated.
 		int maxOppFake = PlayerPrefs.GetInt(VehicleList.Instance.getPrefsPrefix() + "_maxOpponentsCar");
 		if(maxOppFake > 0){
-			maxOpponents = maxOppFake;
+			maxOpponents = Mathf.Min(maxOppFake, maxPoolSize);
 		}
 
 		// Read before PoolAllCars schedules InvokeRepeating, so this value sets the spawn interval.
@@ -139,7 +140,7 @@ public class VoxelArenaManager : MonoBehaviour {
 		}
 		//We will proceed with inactive opponents now :D
 		int sniper = Random.Range(0, inactiveAiTransforms.Length);
-		// inactiveAiTransforms must be non-empty here; an empty array would throw on this index.
+		// inactiveAiTransforms is non-empty here, since the cap is at most the pool's size.
 		GameObject oppToActivate = inactiveAiTransforms[sniper].gameObject;
 		oppToActivate.GetComponent<VoxelDamageManager>().isActive = true;
 		currentOpponentCount++;
@@ -178,8 +179,8 @@ public class VoxelArenaManager : MonoBehaviour {
 	}
 	
 	private void ActivateNewOpponent(GameObject g){
-		// The int upper bound is exclusive, so the last spawn point is never chosen.
-		int spawnIndex = Random.Range(0, spawnPositionsParent.childCount - 1);
+		// The int upper bound is exclusive, so every spawn point can be chosen.
+		int spawnIndex = Random.Range(0, spawnPositionsParent.childCount);
 		g.transform.position = spawnPositions[spawnIndex].position;
 		g.transform.rotation = spawnPositions[spawnIndex].rotation;
 		g.GetComponent<Rigidbody>().isKinematic = false;

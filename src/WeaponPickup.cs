@@ -23,6 +23,7 @@ public class WeaponPickup : MonoBehaviour
         // "WeaponPlace" child picks a weapon.
         if (col.transform.root.tag == "Player") //If player
         {
+            GetComponent<Collider>().enabled = false;
             SimulatorManager.I.gameObject.SendMessage("WeaponPowerUp", gameObject, SendMessageOptions.DontRequireReceiver);
             col.transform.root.FindChild("WeaponPlace").SendMessage("PickedUpWeapon", SendMessageOptions.DontRequireReceiver);
             StartCoroutine(DestroyObjectDelayed());
@@ -30,6 +31,7 @@ public class WeaponPickup : MonoBehaviour
         // The opponent's car gets the same handling as the player's.
         if (col.transform.root.tag == "OtherPlayerCar")
         {
+            GetComponent<Collider>().enabled = false;
             SimulatorManager.I.gameObject.SendMessage("WeaponPowerUp", gameObject, SendMessageOptions.DontRequireReceiver);
             col.transform.root.FindChild("WeaponPlace").SendMessage("PickedUpWeapon", SendMessageOptions.DontRequireReceiver);
             StartCoroutine(DestroyObjectDelayed());

@@ -62,8 +62,8 @@ public class WeaponPowerUpManager : MonoBehaviour
         }
 
         // This also stops spawning once occupied positions reach the cap, whatever the counter
-        // says.
-        if (activeSpawns >= maxWarPickups)
+        // says, or when no position is free.
+        if (activeSpawns >= maxWarPickups || availableSpawns == 0)
         {
             return;
         }

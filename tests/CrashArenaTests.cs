@@ -100,11 +100,11 @@ public class CrashArenaTests : SceneTest
 	}
 
 	[Fact]
-	public void CombosBelowTheLevelBestAppendButStoreNothing()
+	public void ALoneHitAddsNothingAndCombosBelowTheLevelBestAppendButStoreNothing()
 	{
 		PlayerPrefs.SetInt("_bestComboScore", 100);
 		var combo = aem.GetComponent<ComboManager>();
-		foreach (int[] parts in new[] { new[] { 0, 1 }, new[] { 2, 3, 4 } })
+		foreach (int[] parts in new[] { new[] { 5 }, new[] { 0, 1 }, new[] { 2, 3, 4 } })
 		{
 			Host.Run(2.1f);
 			foreach (int p in parts) { Hit(p, 10); Host.Run(0.5f); }

@@ -134,6 +134,13 @@ public class GameplayMenuTests : SceneTest
 		Host.Reset();
 		menu = Start();
 		menu.PauseGame();
+		Host.Press(KeyCode.Escape);
+		Host.Run(1.1f);
+		Assert.True(menu.gameoverCanvas.activeSelf);
+
+		Host.Reset();
+		menu = Start();
+		menu.PauseGame();
 		menu.showAdFromPauseMainMenu();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(menu.gameoverCanvas.activeSelf);

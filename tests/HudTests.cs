@@ -80,9 +80,10 @@ public class HudTests : SceneTest
 		mode.SetTilt(true);
 		Assert.Equal((true, false, true, false, false), (ti.useTilt, ti.useArrows, ti.tiltControls.activeSelf, ti.wheelControls.activeSelf, ti.arrowControls.activeSelf));
 		mode.SetArrows();
-		Assert.Equal((false, true, false, true, false), (ti.useTilt, ti.useArrows, ti.wheelControls.activeSelf, ti.arrowControls.activeSelf, ti.sw.steeringWheel.enabled));
+		Assert.Equal((false, true, false, true, false, false), (ti.useTilt, ti.useArrows, ti.wheelControls.activeSelf, ti.arrowControls.activeSelf, ti.sw.steeringWheel.enabled, ti.tiltControls.activeSelf));
+		mode.SetTilt(true);
 		mode.SetTilt(false);
-		Assert.Equal((false, false, true, false, true), (ti.useTilt, ti.useArrows, ti.wheelControls.activeSelf, ti.arrowControls.activeSelf, ti.sw.steeringWheel.enabled));
+		Assert.Equal((false, false, true, false, true, false), (ti.useTilt, ti.useArrows, ti.wheelControls.activeSelf, ti.arrowControls.activeSelf, ti.sw.steeringWheel.enabled, ti.tiltControls.activeSelf));
 	}
 
 	[Fact]

@@ -70,6 +70,9 @@ public class MainMenuTests : SceneTest
 		menu.ShowroomMenu();
 		menu.UpgradeMenu();
 		menu.CustomizeMenu();
+		menu.TuningMenu();
+		menu.TankUpgradeMenu();
+		menu.TankSelectMenu();
 		Host.Press(KeyCode.Escape);
 		Host.Run(0.1f);
 		Assert.True(menu.exitMenu.activeSelf && !menu.entranceMenu.activeSelf);
@@ -261,6 +264,7 @@ public class MainMenuTests : SceneTest
 
 		menu.SelectCar(1);
 		PlayerPrefs.SetString("current_color_carIndex_1", "0.5,0.25,1");
+		CommaLocale();
 		Load("Car");
 		Material[] paint = Object.FindObjectOfType<DamageManager>().GetComponent<MeshRenderer>().materials;
 		Assert.Equal(new Color(0.5f, 0.25f, 1f), paint[0].color);

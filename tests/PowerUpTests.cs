@@ -29,8 +29,23 @@ public class PowerUpTests : SceneTest
 		pum.coinSpawnPositions = null;
 		Host.Frame();
 		Assert.Null(pum.powerUps[0].transform.parent);
+		Assert.False(pum.powerUps[0].activeSelf);
 		Assert.NotNull(pum.powerUps[1].transform.parent);
 		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void RespawnsReachEverySpawnPoint()
+	{
+		Host.Frame();
+		var points = new System.Collections.Generic.HashSet<Transform>();
+		for (int i = 0; i < 20; i++)
+		{
+			pum.SendPowerUpToRespawn(pum.powerUps[0]);
+			pum.SendCoinToRespawn(pum.coins[0]);
+			points.UnionWith(new[] { pum.powerUps[0].transform.parent, pum.coins[0].transform.parent });
+		}
+		Assert.Equal(8, points.Count);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Builders of small scenes for the tests, and the base that resets the engine between tests.
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +15,11 @@ public abstract class SceneTest : IDisposable
 		UnityEngine.Random.InitState(1);
 	}
 
-	public void Dispose() { Host.Reset(); }
+	readonly CultureInfo culture = CultureInfo.CurrentCulture;
+	public void Dispose() { Host.Reset(); CultureInfo.CurrentCulture = culture; }
+
+	// A device whose locale writes decimals with a comma.
+	protected static void CommaLocale() { CultureInfo.CurrentCulture = new CultureInfo("de-DE"); }
 }
 
 public static class Scenes

@@ -15,6 +15,9 @@ public class TankTests : SceneTest
 		fire.Launcher.rotation = Quaternion.Euler(0, 90, 0);
 		fire.smokeEffect = smoke;
 		var shoot = new GameObject("Shoot", typeof(Image), typeof(Button)).AddComponent<ShootUITimeout>();
+		Host.Run(0.3f);
+		Host.Press(KeyCode.G);
+		Host.Frame();
 		Host.Press(KeyCode.G);
 		Host.Frame();
 		var shell = Object.FindObjectOfType<TankShell>();
@@ -83,16 +86,16 @@ public class TankTests : SceneTest
 	public void TurretTurnsToATargetInRangeAtAimSpeedElseStays()
 	{
 		var t = new GameObject("Turret").AddComponent<TankTurret>();
-		t.turret = t.gameObject;
+		t.turret = new GameObject("Top");
 		t.target = new GameObject("Target").transform;
 		t.target.position = new Vector3(10, 0, 10);
 		Host.Frame();
-		Assert.Equal(5f, t.transform.eulerAngles.y, 1);
+		Assert.Equal(5f, t.turret.transform.eulerAngles.y, 1);
 		Host.Run(1);
-		Assert.Equal(45f, t.transform.eulerAngles.y, 1);
+		Assert.Equal(45f, t.turret.transform.eulerAngles.y, 1);
 		t.target.position = new Vector3(-15, 0, -15);
 		Host.Run(1);
-		Assert.Equal(45f, t.transform.eulerAngles.y, 1);
+		Assert.Equal(45f, t.turret.transform.eulerAngles.y, 1);
 		Assert.Empty(Host.Exceptions);
 	}
 

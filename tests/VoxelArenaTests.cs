@@ -133,6 +133,33 @@ public class VoxelArenaTests : SceneTest
 	}
 
 	[Fact]
+	public void TakenRepairKitsComeBackOnEitherPoint()
+	{
+		var pu = Scenes.VoxelArena().GetComponent<PowerUpManagerVoxel>();
+		var used = new System.Collections.Generic.HashSet<Transform>();
+		Host.Run(4.1f);
+		for (int i = 0; i < 10; i++)
+		{
+			Host.Run(1);
+			Collider kit = Pick(pu.healthPositions);
+			used.Add(kit.transform.parent);
+			Host.BeginContact(kit, Body(Player()));
+		}
+		Assert.Equal(2, used.Count);
+	}
+
+	[Fact]
+	public void AStoredCapAboveThePoolActivatesTheWholePoolAndNoMore()
+	{
+		PlayerPrefs.SetInt("_spawnDelayCar", 1);
+		PlayerPrefs.SetInt("_maxOpponentsCar", 6);
+		var vam = Scenes.VoxelArena();
+		Host.Run(11);
+		Assert.Equal(4, vam.activeAiTransforms.Length);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void WarModeSpawnsWeaponPickupsOnBombPointsThatArmTheTouchingCar()
 	{
 		PlayerPrefs.SetInt("WarMode", 1);
@@ -159,7 +186,7 @@ public class VoxelArenaTests : SceneTest
 		Host.BeginContact(death, Body(Player()));
 		Host.BeginContact(death, Body(opp));
 		Assert.Equal(Vector3.zero, Player().transform.position);
-		Assert.Contains(opp.position, vam.spawnPositions.Take(2).Select(t => t.position));
+		Assert.Contains(opp.position, vam.spawnPositions.Select(t => t.position));
 		Assert.Empty(Host.Exceptions);
 	}
 
