@@ -14,7 +14,7 @@ public class SimulatorManager : ALRORIOSingleton<SimulatorManager> {
 	public bool staticCombine;
 	void Start () {
 	// The level is chosen by matching an object name saved in PlayerPrefs; if nothing matches,
-	// currentActiveLevel stays null and static combining throws.
+	// currentActiveLevel stays null and static combining is skipped.
 	currentLevelName = PlayerPrefs.GetString(VehicleList.Instance.getPrefsPrefix() + "SelectedLevelGameObjectName");
 		foreach(GameObject lvl in ALRORIOSingleton<SimpleLevelManager>.I.levels)
 		{
@@ -26,7 +26,7 @@ public class SimulatorManager : ALRORIOSingleton<SimulatorManager> {
 			else	
 			lvl.gameObject.SetActive(false);
 		}
-		if(staticCombine)
+		if(staticCombine && currentActiveLevel != null)
 		{
 			// The active level needs a direct child named "Objects"; its children are batched
 			// under customStaticRoot.

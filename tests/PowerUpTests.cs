@@ -22,7 +22,7 @@ public class PowerUpTests : SceneTest
 	}
 
 	[Fact]
-	public void HealthStaysPutInSurvivalAndARoundWithoutCoinsPlacesNone()
+	public void HealthIsOffInSurvivalAndARoundWithoutCoinsPlacesNone()
 	{
 		PlayerPrefs.SetString("isSurvival", "Yes");
 		pum.coins = new GameObject[0];

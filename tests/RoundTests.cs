@@ -29,6 +29,17 @@ public class RoundTests : SceneTest
 	}
 
 	[Fact]
+	public void AStaleLevelNameLeavesNoLevelActiveAndNothingToCombine()
+	{
+		Scenes.GameScene("Level 9");
+		SimulatorManager.I.staticCombine = true;
+		SimulatorManager.I.currentActiveLevel = null;
+		Host.Frame();
+		Assert.False(GameObject.Find("Level 1") || GameObject.Find("Level 2"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void WinShowsTheWinCanvasRevealingFourGroupsASecondApartAndEndsTheRoundOnce()
 	{
 		MenuHandlerGameplay menu = Scenes.GameScene("Level 1");
