@@ -217,10 +217,10 @@ public class DamageManager : MonoBehaviour {
 		int carIndex = PlayerPrefs.GetInt(VehicleList.Instance.getPrefsPrefix() + "CarIndex");
 
 		string colorString = PlayerPrefs.GetString(VehicleList.Instance.getPrefsPrefix() + "current_color_carIndex_" + carIndex);
-		string[] colorStringHex = colorString.Split(',');
+		string[] colorValues = colorString.Split(',');
 		// Expects the saved string as three comma-separated floats (red, green, blue) with a decimal
 		// point, whatever the device's locale.
-		Color newColor = new Color(float.Parse(colorStringHex[0], CultureInfo.InvariantCulture),float.Parse(colorStringHex[1], CultureInfo.InvariantCulture),float.Parse(colorStringHex[2], CultureInfo.InvariantCulture));
+		Color newColor = new Color(float.Parse(colorValues[0], CultureInfo.InvariantCulture),float.Parse(colorValues[1], CultureInfo.InvariantCulture),float.Parse(colorValues[2], CultureInfo.InvariantCulture));
 
 		MeshRenderer[] renders = new MeshRenderer[this.gameObject.GetComponent<VehicleDamage>().meshes.Length];
 		

@@ -145,9 +145,9 @@ public class MP_GameManager : MonoBehaviour {
 				float playerBrakeInput = brake.input;
 				bool playerForward = gearbox.GoForward;
 
-				int pid = cm.lastSpotPassedIndex;
+				int lastCheckpointIndex = cm.lastSpotPassedIndex;
 
-				mp.SendTransformUnreliable(msgType, playerTransform.position.x, playerTransform.position.y, playerTransform.position.z, playerTransform.rotation.eulerAngles.x, playerTransform.rotation.eulerAngles.y, playerTransform.rotation.eulerAngles.z, playerRigid.velocity.x, playerRigid.velocity.y, playerRigid.velocity.z, playerSteerInput, playerThrottleInput, playerBrakeInput, playerForward, pid);
+				mp.SendTransformUnreliable(msgType, playerTransform.position.x, playerTransform.position.y, playerTransform.position.z, playerTransform.rotation.eulerAngles.x, playerTransform.rotation.eulerAngles.y, playerTransform.rotation.eulerAngles.z, playerRigid.velocity.x, playerRigid.velocity.y, playerRigid.velocity.z, playerSteerInput, playerThrottleInput, playerBrakeInput, playerForward, lastCheckpointIndex);
 
 				if (opController != null) {
 					opController._lastUpdateTime = Time.time;

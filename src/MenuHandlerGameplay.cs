@@ -76,8 +76,8 @@ public class MenuHandlerGameplay : MonoBehaviour
 	{	
 		// Music plays from the AudioSource on the Soundtracks object; the freeze and options code
 		// skips that object so the music keeps going.
-		Soundtracks soundSme = GameObject.FindObjectOfType<Soundtracks>();
-		musicSource = soundSme.gameObject.GetComponent<AudioSource>();
+		Soundtracks soundtracks = GameObject.FindObjectOfType<Soundtracks>();
+		musicSource = soundtracks.gameObject.GetComponent<AudioSource>();
 		
 		// Use the GameManager time scale only when a "GameManagers" object exists in this scene;
 		// otherwise run at normal speed.

@@ -80,9 +80,9 @@ public class Oil : MonoBehaviour {
 		vc.tireFriction = targetSlip; 
 		
 		// The integer Range excludes 2, giving 0 or 1: an even chance of spinning either way.
-		bool boolValue = UnityEngine.Random.Range(0, 2) == 0;
+		bool spinClockwise = UnityEngine.Random.Range(0, 2) == 0;
 		
-		if(boolValue == true)
+		if(spinClockwise == true)
 		{
 			player.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.up*30, ForceMode.Impulse);
 		}

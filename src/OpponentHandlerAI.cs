@@ -28,7 +28,7 @@ public class OpponentHandlerAI : MonoBehaviour {
 	/// <summary>
 	/// Advances one checkpoint and clamps at the last index. With 5 checkpoints it stays at 4.
 	/// </summary>
-	public void SetNextWaypoint(string kef) {
+	public void SetNextWaypoint(string waypointName) {
 		if (startingCheckpointIndex >= maxCheckpoints) {
 			startingCheckpointIndex = maxCheckpoints;
 		}

@@ -50,8 +50,8 @@ public class PositionManager : MonoBehaviour {
 		}
 
 		int k = 0;
-		foreach (string namez in names) {
-			if (namez.ToString () == "NaN" && updateNameOnce) {
+		foreach (string slotName in names) {
+			if (slotName.ToString () == "NaN" && updateNameOnce) {
 				names [k] = name;
 				updateNameOnce = false;
 			}

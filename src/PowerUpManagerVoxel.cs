@@ -106,13 +106,13 @@ public class PowerUpManagerVoxel : MonoBehaviour {
         //Randomly select one
 
         if (j == 0) return;
-        int saveme = Random.Range(0, powerUps.Length);
-        int rando = Random.Range(0, j);
-        GameObject go = (GameObject)Instantiate(powerUps[saveme], powerPosition[rando].transform.position, powerPosition[rando].transform.rotation);
+        int prefabIndex = Random.Range(0, powerUps.Length);
+        int pointIndex = Random.Range(0, j);
+        GameObject go = (GameObject)Instantiate(powerUps[prefabIndex], powerPosition[pointIndex].transform.position, powerPosition[pointIndex].transform.rotation);
 
         // The spawned object is parented to its point, which marks that point as occupied for the
         // next free-point scan.
-        go.transform.parent = powerPosition[rando].transform;
+        go.transform.parent = powerPosition[pointIndex].transform;
 
         //Set powerup
 
@@ -159,11 +159,11 @@ public class PowerUpManagerVoxel : MonoBehaviour {
         //Randomly spawn one
 
         if (j == 0) return;
-        int saveme = Random.Range(0, bombs.Length);
-        int rando = Random.Range(0, j);
-        GameObject go = (GameObject)Instantiate(bombs[saveme], bombSpawnPosition[rando].transform.position, bombSpawnPosition[rando].transform.rotation);
+        int prefabIndex = Random.Range(0, bombs.Length);
+        int pointIndex = Random.Range(0, j);
+        GameObject go = (GameObject)Instantiate(bombs[prefabIndex], bombSpawnPosition[pointIndex].transform.position, bombSpawnPosition[pointIndex].transform.rotation);
 
-        go.transform.parent = bombSpawnPosition[rando].transform;
+        go.transform.parent = bombSpawnPosition[pointIndex].transform;
 
         //Set powerup
 
@@ -209,11 +209,11 @@ public class PowerUpManagerVoxel : MonoBehaviour {
         //Randomly select one
 
         if (j == 0) return;
-        int saveme = Random.Range(0, healths.Length);
-        int rando = Random.Range(0, j);
-        GameObject go = (GameObject)Instantiate(healths[saveme], healthPosition[rando].transform.position, healthPosition[rando].transform.rotation);
+        int prefabIndex = Random.Range(0, healths.Length);
+        int pointIndex = Random.Range(0, j);
+        GameObject go = (GameObject)Instantiate(healths[prefabIndex], healthPosition[pointIndex].transform.position, healthPosition[pointIndex].transform.rotation);
 
-        go.transform.parent = healthPosition[rando].transform;
+        go.transform.parent = healthPosition[pointIndex].transform;
 
         //Set powerup
 
@@ -251,11 +251,11 @@ public class PowerUpManagerVoxel : MonoBehaviour {
         }
 
         if (j == 0) return;
-        int saveme = Random.Range(0, coins.Length);
-        int rando = Random.Range(0, j);
-        GameObject go = (GameObject)Instantiate(coins[saveme], coinSpawnPosition[rando].transform.position, coinSpawnPosition[rando].transform.rotation);
+        int prefabIndex = Random.Range(0, coins.Length);
+        int pointIndex = Random.Range(0, j);
+        GameObject go = (GameObject)Instantiate(coins[prefabIndex], coinSpawnPosition[pointIndex].transform.position, coinSpawnPosition[pointIndex].transform.rotation);
 
-        go.transform.parent = coinSpawnPosition[rando].transform;
+        go.transform.parent = coinSpawnPosition[pointIndex].transform;
 
         currentCoins++;
     }

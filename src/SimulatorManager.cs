@@ -41,12 +41,12 @@ public class SimulatorManager : ALRORIOSingleton<SimulatorManager> {
 		int chCount = objectsT.childCount;
 		staticObjectsT = new Transform[chCount];
 		staticObjects = new GameObject[chCount];
-		int busket = 0;
+		int index = 0;
 		foreach(Transform x in objects.transform)
 		{
-		staticObjectsT[busket] = x.transform;
-		staticObjects[busket] = staticObjectsT[busket].gameObject;
-		busket++;
+		staticObjectsT[index] = x.transform;
+		staticObjects[index] = staticObjectsT[index].gameObject;
+		index++;
 		}
 		StaticBatchingUtility.Combine(staticObjects, customStaticRoot);
 			}

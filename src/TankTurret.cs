@@ -23,9 +23,9 @@ public class TankTurret : MonoBehaviour {
 
 			// Same orientation as aimRotation with every sign flipped; Unity's == compares by dot
 			// product, so q and -q need separate checks.
-			Quaternion DOWN = new Quaternion (-aimRotation.x, -aimRotation.y, -aimRotation.z, -aimRotation.w);
+			Quaternion negatedAim = new Quaternion (-aimRotation.x, -aimRotation.y, -aimRotation.z, -aimRotation.w);
 
-			if (turret.transform.rotation == aimRotation || turret.transform.rotation == DOWN) {
+			if (turret.transform.rotation == aimRotation || turret.transform.rotation == negatedAim) {
 
 				aiming = false;
 			}

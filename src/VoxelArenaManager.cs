@@ -72,15 +72,15 @@ public class VoxelArenaManager : MonoBehaviour {
 
 		// Stored overrides only apply when positive; zero or missing keeps the inspector values.
 		// The cap stops at the pool's size, as only pooled opponents can be activated.
-		int maxOppFake = PlayerPrefs.GetInt(VehicleList.Instance.getPrefsPrefix() + "_maxOpponentsCar");
-		if(maxOppFake > 0){
-			maxOpponents = Mathf.Min(maxOppFake, maxPoolSize);
+		int storedMaxOpponents = PlayerPrefs.GetInt(VehicleList.Instance.getPrefsPrefix() + "_maxOpponentsCar");
+		if(storedMaxOpponents > 0){
+			maxOpponents = Mathf.Min(storedMaxOpponents, maxPoolSize);
 		}
 
 		// Read before PoolAllCars schedules InvokeRepeating, so this value sets the spawn interval.
-		int spawnDelayFake = PlayerPrefs.GetInt(VehicleList.Instance.getPrefsPrefix() + "_spawnDelayCar");
-		if(spawnDelayFake > 0){
-			spawnDelay = spawnDelayFake;
+		int storedSpawnDelay = PlayerPrefs.GetInt(VehicleList.Instance.getPrefsPrefix() + "_spawnDelayCar");
+		if(storedSpawnDelay > 0){
+			spawnDelay = storedSpawnDelay;
 		}
 		PoolAllCars();
 	}
@@ -139,9 +139,9 @@ public class VoxelArenaManager : MonoBehaviour {
 			return;
 		}
 		//We will proceed with inactive opponents now :D
-		int sniper = Random.Range(0, inactiveAiTransforms.Length);
+		int oppIndex = Random.Range(0, inactiveAiTransforms.Length);
 		// inactiveAiTransforms is non-empty here, since the cap is at most the pool's size.
-		GameObject oppToActivate = inactiveAiTransforms[sniper].gameObject;
+		GameObject oppToActivate = inactiveAiTransforms[oppIndex].gameObject;
 		oppToActivate.GetComponent<VoxelDamageManager>().isActive = true;
 		currentOpponentCount++;
 
