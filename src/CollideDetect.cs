@@ -24,7 +24,7 @@ public UIAlerts alertUI;
 	void OnTriggerEnter(Collider col){
 		if (col.gameObject.tag != "ParkingSpot") {
 			if (ALRORIOSingleton<InteriorCamera>.I.icam == true)
-				alertUI.ShowAlert (gameObject.name.ToString ());
+				alertUI.ShowAlert (gameObject.name);
 		}
 	}
 

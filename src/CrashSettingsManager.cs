@@ -134,9 +134,9 @@ public class CrashSettingsManager : MonoBehaviour {
 
 		// The saved index is used directly, so difficultyName and typeName must have an entry for
 		// every index that can be stored.
-		difficultyLabel.text = this.difficultyName[this.difficultyValue].ToString();
+		difficultyLabel.text = this.difficultyName[this.difficultyValue];
 
-		typeLabel.text = this.typeName[this.typeValue].ToString();
+		typeLabel.text = this.typeName[this.typeValue];
 	}
 
 	/// <summary>

@@ -40,20 +40,20 @@ public class HealthBar_AI : MonoBehaviour {
 
 		totalAIParts = ai.totalParts;
 		if (!useDeform) {
-			aislider.maxValue = (float)totalAIParts;
-			aislider.value = (float)totalAIParts;
+			aislider.maxValue = totalAIParts;
+			aislider.value = totalAIParts;
 		}
 		if (useDeform) {
-			aislider.maxValue = (float)ai.maxDamage;
-			aislider.value = (float)ai.maxDamage;
+			aislider.maxValue = ai.maxDamage;
+			aislider.value = ai.maxDamage;
 		}
 
 	}
 
 	IEnumerator PrepareVoxel() {
 		yield return new WaitForSeconds (1f);
-		aislider.maxValue = (float)vdm.totalHP;
-		aislider.value = (float)vdm.totalHP;
+		aislider.maxValue = vdm.totalHP;
+		aislider.value = vdm.totalHP;
 	}
 	
 	void Update () {
@@ -62,11 +62,11 @@ public class HealthBar_AI : MonoBehaviour {
 			if (!isVoxel) {
 				if (!ai.isDead) {
 					if (!useDeform) {
-						aislider.value = (float)(totalAIParts - ai.detachedParts);
+						aislider.value = totalAIParts - ai.detachedParts;
 					}
 					
 					if (useDeform) {
-						aislider.value = (float)(ai.maxDamage - ai.currentDamage);
+						aislider.value = ai.maxDamage - ai.currentDamage;
 					}
 
 				}
@@ -84,7 +84,7 @@ public class HealthBar_AI : MonoBehaviour {
 			if (isVoxel) {
 				// Voxel health is totalHP minus destroyedChunks; at or below zero it is clamped
 				// and AIisDead runs once before this object deactivates.
-				aislider.value = (float)(vdm.totalHP - vdm.destroyedChunks);
+				aislider.value = vdm.totalHP - vdm.destroyedChunks;
 				
 				if (aislider.value <= 0) {
 					aislider.value = 0;

@@ -157,7 +157,7 @@ public class MP_GameManager : MonoBehaviour {
 			}
 
 			// RECEIVE MESSAGE
-			if (mpEnabled && mp._lastReceivedMessage != string.Empty && mp._lastReceivedMessage.ToString() != "PlayerQuit") {
+			if (mpEnabled && mp._lastReceivedMessage != string.Empty && mp._lastReceivedMessage != "PlayerQuit") {
 
 				// The same latest message is parsed again every frame until a newer one arrives,
 				// so each handler must tolerate repeats.
@@ -165,20 +165,20 @@ public class MP_GameManager : MonoBehaviour {
 				char[] splitchar = {','};
 				strArr = mp._lastReceivedMessage.Split(splitchar);
 
-				if (strArr[0].ToString () == "F") {// opponent finished
+				if (strArr[0] == "F") {// opponent finished
 					ALRORIOSingleton<GameManager>.I.opponentFinished = true;
 					opponentEndLabel.SetActive (true);
 				}
 
-				if (strArr[0].ToString () == "R") { // opponent is ready
+				if (strArr[0] == "R") { // opponent is ready
 					ALRORIOSingleton<GameManager>.I.opponentReady = true;
 				}
 
-				if (strArr[0].ToString () == "S") {// opponent is respaning
+				if (strArr[0] == "S") {// opponent is respaning
 					ALRORIOSingleton<GameManager>.I.opponentRespawning = true;
 				}
 
-				if (strArr[0].ToString () == "E") {
+				if (strArr[0] == "E") {
 					float[] v;
 					bool fwd;
 					int lcp;
@@ -196,7 +196,7 @@ public class MP_GameManager : MonoBehaviour {
 					}
 				}
 
-				if (strArr[0].ToString () == "W") {
+				if (strArr[0] == "W") {
 					// opponentTime is the arrival time on our clock. It stops moving once the
 					// opponent switches to sending F.
 					ALRORIOSingleton<GameManager>.I.opponentTime = mp._lastMessageTime;
@@ -218,7 +218,7 @@ public class MP_GameManager : MonoBehaviour {
 					}
 				}
 
-				if (strArr[0].ToString () == "I") {
+				if (strArr[0] == "I") {
 					ALRORIOSingleton<GameManager>.I.opponentTime = mp._lastMessageTime;
 
 					float[] v;

@@ -234,7 +234,7 @@ public class MenuHandlerGameplay : MonoBehaviour
 	
 	public void FreezeGame()
 	{
-		AudioSource[] audios = FindObjectsOfType<AudioSource>() as AudioSource[];
+		AudioSource[] audios = FindObjectsOfType<AudioSource>();
 		
 		
 		// Near zero rather than zero. At this scale one scaled second lasts about 10,000 real
@@ -252,7 +252,7 @@ public class MenuHandlerGameplay : MonoBehaviour
 	
 	public void UnFreezeGame()
 	{	
-		AudioSource[] audios = FindObjectsOfType<AudioSource>() as AudioSource[];
+		AudioSource[] audios = FindObjectsOfType<AudioSource>();
 		
 		// Needs a GameManager; unlike Start there is no fallback to 1.
 		Time.timeScale = ALRORIOSingleton<GameManager>.I.globalTimeScale;
@@ -272,7 +272,7 @@ public class MenuHandlerGameplay : MonoBehaviour
 	/// </summary>
 	public void OptionsMenu()
 	{
-		AudioSource[] audios = FindObjectsOfType<AudioSource>() as AudioSource[];
+		AudioSource[] audios = FindObjectsOfType<AudioSource>();
 		
 		if(!optionsMenuOn)
 		{

@@ -586,8 +586,8 @@ public class MenuHandlerMainMenu : MonoBehaviour
 	{
 		// levelIndex must be a valid index into mpLevels.
 		selectedLevel = ALRORIOSingleton<MPLevelManager>.I.mpLevels[levelIndex];
-		selectedLevelTitle.text = "LEVEL: " + selectedLevel.gameObject.name.ToString();
-		playerStatsHeader.text = "PLAYER STATS: " + selectedLevel.gameObject.name.ToString();
+		selectedLevelTitle.text = "LEVEL: " + selectedLevel.gameObject.name;
+		playerStatsHeader.text = "PLAYER STATS: " + selectedLevel.gameObject.name;
 		ALRORIOSingleton<MPLevelManager>.I.selectedLevelIndex = levelIndex;
 	}
 	

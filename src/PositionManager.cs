@@ -51,7 +51,7 @@ public class PositionManager : MonoBehaviour {
 
 		int k = 0;
 		foreach (string slotName in names) {
-			if (slotName.ToString () == "NaN" && updateNameOnce) {
+			if (slotName == "NaN" && updateNameOnce) {
 				names [k] = name;
 				updateNameOnce = false;
 			}

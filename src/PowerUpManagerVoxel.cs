@@ -51,19 +51,19 @@ public class PowerUpManagerVoxel : MonoBehaviour {
     {
         if (usePowerups)
         {
-            InvokeRepeating("GeneratePowerUps", 5f, (float)spawnDelay);
+            InvokeRepeating("GeneratePowerUps", 5f, spawnDelay);
         }
         if (useBombs)
         {
-            InvokeRepeating("GenerateBombs", 5f, (float)spawnDelay);
+            InvokeRepeating("GenerateBombs", 5f, spawnDelay);
         }
         if (useCoins)
         {
-            InvokeRepeating("GenerateCoins", 5f, (float)spawnDelay);
+            InvokeRepeating("GenerateCoins", 5f, spawnDelay);
         }
         if (useHealth)
         {
-            InvokeRepeating("GenerateHealth", 5f, (float)spawnDelay);
+            InvokeRepeating("GenerateHealth", 5f, spawnDelay);
         }
 
         vam = GetComponent<VoxelArenaManager>();

@@ -192,8 +192,8 @@ public class VoxelArenaManager : MonoBehaviour {
 	IEnumerator PreparePlayerValues(){
 		yield return new WaitForSeconds(0.5f);
 		vdmPlayer = ALRORIOSingleton<GameManager>.I.playerObject.GetComponent<VoxelDamageManager>();
-		playerSlider.maxValue = (float)vdmPlayer.totalHP;
-		playerSlider.value = (float)vdmPlayer.totalHP;
+		playerSlider.maxValue = vdmPlayer.totalHP;
+		playerSlider.value = vdmPlayer.totalHP;
 	}
 	
 	// Update is called once per frame
@@ -201,7 +201,7 @@ public class VoxelArenaManager : MonoBehaviour {
 		if(ALRORIOSingleton<GameManager>.I.inGame && Time.timeSinceLevelLoad > 1f){
 			// Health shown is totalHP minus destroyed chunks; reaching zero ends the game once by
 			// clearing inGame.
-			playerSlider.value = (float)(vdmPlayer.totalHP - vdmPlayer.destroyedChunks);
+			playerSlider.value = vdmPlayer.totalHP - vdmPlayer.destroyedChunks;
 			if(playerSlider.value <= 0f){
 				playerSlider.value = 0f;
 				ALRORIOSingleton<GameManager>.I.inGame = false;
