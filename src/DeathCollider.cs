@@ -13,10 +13,7 @@ public class DeathCollider : MonoBehaviour {
 	if (col.gameObject.tag == "Chasis" && col.transform.root.gameObject.tag == "OtherPlayerCar"){
 			VoxelArenaManager voxelArenaManager = ALRORIOSingleton<SimulatorManager>.I.GetComponent<VoxelArenaManager>(); 
 
-			int i = 0; 
-			int j = voxelArenaManager.spawnPositions.Length; 
-			
-			int k = Random.Range(i,j);
+			int k = Random.Range(0, voxelArenaManager.spawnPositions.Length);
 
 			col.transform.root.gameObject.transform.position = voxelArenaManager.spawnPositions[k].transform.position;
 		}

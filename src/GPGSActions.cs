@@ -57,9 +57,7 @@ public class GPGSActions : ALRORIOSingleton<GPGSActions> {
 	}
 		
 	public string GetCurrentParticipantId() {
-		string m_ParticipantId = RealTimeRoom.GetSelfParticipantId();
-
-		return m_ParticipantId;
+		return RealTimeRoom.GetSelfParticipantId();
 	}
 
 	public void ShowShare(string url) {

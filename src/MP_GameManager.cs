@@ -161,9 +161,7 @@ public class MP_GameManager : MonoBehaviour {
 
 				// The same latest message is parsed again every frame until a newer one arrives,
 				// so each handler must tolerate repeats.
-				string[] strArr = null;
-				char[] splitchar = {','};
-				strArr = mp._lastReceivedMessage.Split(splitchar);
+				string[] strArr = mp._lastReceivedMessage.Split(',');
 
 				if (strArr[0] == "F") {// opponent finished
 					ALRORIOSingleton<GameManager>.I.opponentFinished = true;

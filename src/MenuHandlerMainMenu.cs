@@ -499,7 +499,6 @@ public class MenuHandlerMainMenu : MonoBehaviour
 	//start b4 clicking level button
 	public void StartScene()
 	{
-		string selecetedLevelIndex = PlayerPrefs.GetString(VehicleList.Instance.getPrefsPrefix() + "SceneIndex");	
 		StartCoroutine(startSceneDelayed("GameSceneSP_Speed"));
 	}
 	

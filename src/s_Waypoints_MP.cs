@@ -74,7 +74,7 @@ public class s_Waypoints_MP : MonoBehaviour
             // otherwise 2.5 behind. Override mode uses the exact checkpoint position.
             if (SceneVehicleSpawner.Instance.spawnAtOffset)
             {
-                transform.transform.position = new Vector3(
+                transform.position = new Vector3(
                     SimulatorManager.I.currentActiveLevel.GetComponent<CheckpointManager>().checkpoints[GameManager.I.lastOpponentCheckpointIndex].position.x,
                     SimulatorManager.I.currentActiveLevel.GetComponent<CheckpointManager>().checkpoints[GameManager.I.lastOpponentCheckpointIndex].position.y,
                     SimulatorManager.I.currentActiveLevel.GetComponent<CheckpointManager>().checkpoints[GameManager.I.lastOpponentCheckpointIndex].position.z + 2.5f);
@@ -86,7 +86,7 @@ public class s_Waypoints_MP : MonoBehaviour
             }
             else
             {
-                transform.transform.position = new Vector3(
+                transform.position = new Vector3(
                     SimulatorManager.I.currentActiveLevel.GetComponent<CheckpointManager>().checkpoints[GameManager.I.lastOpponentCheckpointIndex].position.x,
                     SimulatorManager.I.currentActiveLevel.GetComponent<CheckpointManager>().checkpoints[GameManager.I.lastOpponentCheckpointIndex].position.y,
                     SimulatorManager.I.currentActiveLevel.GetComponent<CheckpointManager>().checkpoints[GameManager.I.lastOpponentCheckpointIndex].position.z - 2.5f);
